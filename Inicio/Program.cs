@@ -74,7 +74,7 @@ static class Program
 			case "tap": Tocar(F(a[0]), F(a[1])); break;
 			case "drag": Motor.Arrastrar(F(a[0]), F(a[1]), F(a[2]), F(a[3])); Motor.Frames(13); break;
 			case "press":
-				Dibujo d = Motor.UltimoGUI.FirstOrDefault(x => x.estilo == resto || x.texto == resto);
+				Dibujo d = Motor.UltimoGUI.Where(x => x.estilo == resto || x.texto == resto).OrderBy(x => !x.habilitado).FirstOrDefault();
 				if (d == null) Console.WriteLine("[error] no control drawn with style or text " + resto);
 				else Tocar(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2);
 				break;

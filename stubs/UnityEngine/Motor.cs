@@ -73,7 +73,7 @@ namespace UnityEngine
 					if (mb.despierto && !mb.iniciado && Vivo(mb)) { mb.iniciado = true; Llamar(mb, "Start"); }
 				foreach (MonoBehaviour mb in Activos()) if (mb.iniciado && Vivo(mb)) Llamar(mb, "Update");
 				foreach (Invocacion inv in invocaciones.ToArray())
-					if (inv.cuando <= tiempo) { invocaciones.Remove(inv); if (inv.dueno) Llamar(inv.dueno, inv.metodo); }
+					if (inv.cuando <= tiempo) { invocaciones.Remove(inv); if (inv.dueno && !Llamar(inv.dueno, inv.metodo)) Log("Trying to Invoke method: " + inv.dueno.GetType().Name + "." + inv.metodo + " couldn't be called."); }
 				Corrutinas(false);
 				foreach (MonoBehaviour mb in Activos()) if (mb.iniciado && Vivo(mb)) Llamar(mb, "LateUpdate");
 				// one OnGUI pass, recorded

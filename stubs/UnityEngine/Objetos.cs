@@ -363,7 +363,7 @@ namespace UnityEngine
 		{
 			for (; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
 						f.SetValue(destino, Valor(f.GetValue(origen), mapa, prof));
 		}
 
@@ -386,7 +386,7 @@ namespace UnityEngine
 				foreach (object x in (IList)v) n.Add(Valor(x, mapa, prof));
 				return n;
 			}
-			if (prof < 6 && t.IsSerializable && !t.FullName.StartsWith("System") && !(v is Delegate))
+			if (prof < 6 && t.IsDefined(typeof(SerializableAttribute), false) && !t.FullName.StartsWith("System") && !(v is Delegate))
 			{
 				object n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				Campos(v, n, t, mapa, prof + 1);
