@@ -86,9 +86,10 @@ static class Program
 			case "click": Click(resto); Motor.Frame(); break;
 			case "type":
 			{
-				int i = resto.IndexOf(' ');
-				InputField campo = Buscar<InputField>(i < 0 ? resto : resto.Substring(0, i));
-				if (campo != null) { campo.text = i < 0 ? "" : resto.Substring(i + 1); Motor.Frame(); }
+				int n = 1;
+				while (n < a.Length && GameObject.Find(string.Join(" ", a.Take(n))) == null) n++;
+				InputField campo = Buscar<InputField>(string.Join(" ", a.Take(n)));
+				if (campo != null) { campo.text = string.Join(" ", a.Skip(n)); Motor.Frame(); }
 				break;
 			}
 			case "toggle":
@@ -126,7 +127,7 @@ static class Program
 			: UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<Component>().Where(c => c.GetType().Name == objeto);
 		foreach (Component c in candidatos)
 		{
-			MethodInfo mi = Motor.Metodo(c.GetType(), metodo);
+			MethodInfo mi = Metodo(c.GetType(), metodo, arg == null ? 0 : 1) ?? Motor.Metodo(c.GetType(), metodo);
 			if (mi == null) continue;
 			ParameterInfo[] ps = mi.GetParameters();
 			object[] args = null;
@@ -140,6 +141,14 @@ static class Program
 			return;
 		}
 		Console.WriteLine("[error] no method " + metodo + " on " + objeto);
+	}
+
+	static MethodInfo Metodo(Type t, string nombre, int parametros)
+	{
+		for (; t != null; t = t.BaseType)
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (m.Name == nombre && m.GetParameters().Length == parametros) return m;
+		return null;
 	}
 
 	static string Ruta(Transform t) { return t.parent == null ? t.gameObject.name : Ruta(t.parent) + "/" + t.gameObject.name; }

@@ -22,7 +22,7 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { Dimensionar(width, height); }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height) { }
-		void Dimensionar(int w, int h)
+		internal void Dimensionar(int w, int h)
 		{
 			ancho = Math.Max(w, 0); alto = Math.Max(h, 0);
 			pixeles = Enumerable.Repeat(Color.Blanco, ancho * alto).ToArray();

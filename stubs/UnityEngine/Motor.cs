@@ -22,7 +22,7 @@ namespace UnityEngine
 		public static Action<string> ConstruirEscena;
 		public static Func<string, Type, Object> CargarRecurso;
 		public static Action Salir;
-		public static Action<string> AlLog;
+		public static event Action<string> AlLog;     // a log viewer listens to Debug.Log here
 		public static List<Dibujo> UltimoGUI = new List<Dibujo>();
 
 		// state
