@@ -148,7 +148,7 @@ namespace UnityEngine
 		public Vector3 point { get; internal set; }
 	}
 
-	public sealed class Physics
+	public static class Physics
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, -1); }
 		// layers are not kept by the stand-in: the mask is not applied
@@ -253,7 +253,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class GUI
+	public static class GUI
 	{
 		static GUISkin porDefecto = new GUISkin { name = "default" };
 		static GUISkin actual;

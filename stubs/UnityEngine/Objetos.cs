@@ -292,7 +292,7 @@ namespace UnityEngine
 	}
 
 	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction { internal Motor.Corrutina corrutina; }
+	public sealed class Coroutine : YieldInstruction { internal Motor.Corrutina corrutina; internal Coroutine() { } }
 	public sealed class WaitForSeconds : YieldInstruction { internal float segundos; public WaitForSeconds(float seconds) { segundos = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 

@@ -15,7 +15,7 @@ namespace UnityEngine
 	public enum KeyCode { None = 0, Escape = 27 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public sealed class Application
+	public static class Application
 	{
 		public static void LoadLevel(string name) { Motor.nivelPedido = name; }
 		public static string loadedLevelName { get { return Motor.nivelCargado; } }
@@ -27,14 +27,14 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get { return Motor.Idioma; } }
 	}
 
-	public sealed class Time
+	public static class Time
 	{
 		public static float time { get { return Motor.tiempo; } }
 		public static float deltaTime { get { return Motor.delta; } }
 		public static float timeScale { get { return Motor.escalaTiempo; } set { Motor.escalaTiempo = value; } }
 	}
 
-	public sealed class Screen
+	public static class Screen
 	{
 		public static int width { get { return Motor.orientacion == ScreenOrientation.Portrait ? Motor.Alto : Motor.Ancho; } }
 		public static int height { get { return Motor.orientacion == ScreenOrientation.Portrait ? Motor.Ancho : Motor.Alto; } }
@@ -63,7 +63,7 @@ namespace UnityEngine
 		public LocationInfo lastData { get { return Motor.gps; } }
 	}
 
-	public sealed class Input
+	public static class Input
 	{
 		static LocationService servicio = new LocationService();
 		public static LocationService location { get { return servicio; } }
@@ -82,12 +82,12 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Debug
+	public static class Debug
 	{
 		public static void Log(object message) { Motor.Log(message == null ? "Null" : message.ToString()); }
 	}
 
-	public sealed class PlayerPrefs
+	public static class PlayerPrefs
 	{
 		internal static Dictionary<string, object> datos;
 		static string Archivo { get { return Path.Combine(Motor.CarpetaPrefs, "prefs.txt"); } }
@@ -141,7 +141,7 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(datos); } }
 	}
 
-	public sealed class Resources
+	public static class Resources
 	{
 		public static Object Load(string path) { return Cargar(path, null); }
 		public static Object Load(string path, Type systemTypeInstance) { return Cargar(path, systemTypeInstance); }
