@@ -119,11 +119,11 @@ public class Encuesta : MonoBehaviour
 
     private void InicializarTextos()
     {
-        LanguageManager.current.DummyInitialization();
+        LanguageManagerApp.current.DummyInitialization();
 
         // Strings are fetched once in Awake.
-        boton = LanguageManager.current.GetStringSpecific(buttonName);
-        MainTextString = LanguageManager.current.GetStringSpecific(TitleName);
+        boton = LanguageManagerApp.current.GetStringSpecific(buttonName);
+        MainTextString = LanguageManagerApp.current.GetStringSpecific(TitleName);
     }
 
     void SendData()

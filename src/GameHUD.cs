@@ -297,11 +297,11 @@ public class GameHUD : MonoBehaviour
     //-------------------------------------------------------------------
     void InicializarTextos()
     {
-        LanguageManager.current.DummyInitialization();
+        LanguageManagerApp.current.DummyInitialization();
 
-        resumeText = LanguageManager.current.GetStringSpecific("resumeGameButton");
-        replayText = LanguageManager.current.GetStringSpecific("replayButton");
-        quitText = LanguageManager.current.GetStringSpecific("quitButton");
+        resumeText = LanguageManagerApp.current.GetStringSpecific("resumeGameButton");
+        replayText = LanguageManagerApp.current.GetStringSpecific("replayButton");
+        quitText = LanguageManagerApp.current.GetStringSpecific("quitButton");
     }
     void StartSound()
     {

@@ -44,7 +44,7 @@ public class LoadScoreLevel : MonoBehaviour
 
     private void InicializarTextos()
     {
-        LanguageManager.current.DummyInitialization();
-        levelText = LanguageManager.current.GetStringSpecific("Level");
+        LanguageManagerApp.current.DummyInitialization();
+        levelText = LanguageManagerApp.current.GetStringSpecific("Level");
     }
 }

@@ -32,8 +32,8 @@ public class ScoreCareerGUI : MonoBehaviour {
 	
 		void Awake () {
 			
-			LanguageManager.current.DummyInitialization();
-			levelText = LanguageManager.current.GetStringSpecific("Level");
+			LanguageManagerApp.current.DummyInitialization();
+			levelText = LanguageManagerApp.current.GetStringSpecific("Level");
 			
 			// The arrays are sized from the unlocked count at this moment. Levels unlocked after
 			// Awake have no entries until the object is created again. nameText and modeGame must

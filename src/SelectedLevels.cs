@@ -336,8 +336,8 @@ public class SelectedLevels : MonoBehaviour {
 	}
 	
 	private void InicializarTextos() {
-		LanguageManager.current.DummyInitialization();
-		backText = LanguageManager.current.GetStringSpecific("backButton");
-		startText = LanguageManager.current.GetStringSpecific("startButton");
+		LanguageManagerApp.current.DummyInitialization();
+		backText = LanguageManagerApp.current.GetStringSpecific("backButton");
+		startText = LanguageManagerApp.current.GetStringSpecific("startButton");
 	}
 }

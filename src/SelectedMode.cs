@@ -253,10 +253,10 @@ public class SelectedMode : MonoBehaviour {
 	private void InicializarTextos()
 	{
 		//Statics needed for proper initialization
-		LanguageManager.current.DummyInitialization();
+		LanguageManagerApp.current.DummyInitialization();
 		
-		backText = LanguageManager.current.GetStringSpecific("backButton");
-		startText = LanguageManager.current.GetStringSpecific("startButton");
+		backText = LanguageManagerApp.current.GetStringSpecific("backButton");
+		startText = LanguageManagerApp.current.GetStringSpecific("startButton");
 	}
 	
 	private void CountMedals()

@@ -226,23 +226,23 @@ public class TutorialManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Runs in Awake, so LanguageManager.current must already be set by then.
+	/// Runs in Awake, so LanguageManagerApp.current must already be set by then.
 	/// </summary>
 	void InicializarTextos()
 	{
-		LanguageManager.current.DummyInitialization();
+		LanguageManagerApp.current.DummyInitialization();
 		
-		msgText1 = LanguageManager.current.GetStringSpecific("1tutMSG");
-		msgText2 = LanguageManager.current.GetStringSpecific("2tutMSG");
-		msgText3 = LanguageManager.current.GetStringSpecific("3tutMSG");
-		msgText4 = LanguageManager.current.GetStringSpecific("4tutMSG");
-		msgText5 = LanguageManager.current.GetStringSpecific("5tutMSG");
-		msgText6 = LanguageManager.current.GetStringSpecific("6tutMSG");
-		msgText7 = LanguageManager.current.GetStringSpecific("7tutMSG");
-		msgText8 = LanguageManager.current.GetStringSpecific("8tutMSG");
-		msgText9 = LanguageManager.current.GetStringSpecific("9tutMSG");
-		msgText10 = LanguageManager.current.GetStringSpecific("10tutMSG");
-		msgText11 = LanguageManager.current.GetStringSpecific("11tutMSG");	
+		msgText1 = LanguageManagerApp.current.GetStringSpecific("1tutMSG");
+		msgText2 = LanguageManagerApp.current.GetStringSpecific("2tutMSG");
+		msgText3 = LanguageManagerApp.current.GetStringSpecific("3tutMSG");
+		msgText4 = LanguageManagerApp.current.GetStringSpecific("4tutMSG");
+		msgText5 = LanguageManagerApp.current.GetStringSpecific("5tutMSG");
+		msgText6 = LanguageManagerApp.current.GetStringSpecific("6tutMSG");
+		msgText7 = LanguageManagerApp.current.GetStringSpecific("7tutMSG");
+		msgText8 = LanguageManagerApp.current.GetStringSpecific("8tutMSG");
+		msgText9 = LanguageManagerApp.current.GetStringSpecific("9tutMSG");
+		msgText10 = LanguageManagerApp.current.GetStringSpecific("10tutMSG");
+		msgText11 = LanguageManagerApp.current.GetStringSpecific("11tutMSG");	
 
 	}
 }
