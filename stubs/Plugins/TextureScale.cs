@@ -23,10 +23,9 @@ public static class TextureScale
 				nuevos[y * newWidth + x] = Mezcla(abajo, arriba, fy);
 			}
 		}
-		// The engine's Resize: the texture takes the new size and pixels.
-		tex.ancho = newWidth;
-		tex.alto = newHeight;
-		tex.pixeles = nuevos;
+		tex.Dimensionar(newWidth, newHeight);
+		tex.SetPixels(nuevos);
+		tex.Apply();
 	}
 
 	static Color Mezcla(Color a, Color b, float t)
