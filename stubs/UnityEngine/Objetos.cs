@@ -107,6 +107,8 @@ namespace UnityEngine
 		}
 		public Component AddComponent(string className)
 		{
+			Assembly entrada = Assembly.GetEntryAssembly();
+			if (entrada != null) foreach (AssemblyName n in entrada.GetReferencedAssemblies()) Assembly.Load(n);
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 				foreach (Type t in Copias.Tipos(a))
 					if (t.Name == className && typeof(Component).IsAssignableFrom(t)) return AddComponent(t);
