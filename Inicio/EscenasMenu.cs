@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-static partial class Escenas
+static partial class Escenarios
 {
 	static GameObject prefabAudio;
 

@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
-static partial class Escenas
+static partial class Escenarios
 {
 	static partial void RegistrarMenu(Dictionary<string, Action> d);  // Inicio/EscenasMenu.cs
 	static partial void RegistrarJuego(Dictionary<string, Action> d); // Inicio/EscenasJuego.cs
@@ -28,10 +28,9 @@ static partial class Escenas
 	// the first scene: its only script is LoadMainMenu
 	static void Loader()
 	{
-		Component c = new GameObject("LoadMainMenu").AddComponent("LoadMainMenu");
-		if (c == null) return;
-		c.GetType().GetField("nameScene4G").SetValue(c, "Main menu 4G");
-		c.GetType().GetField("timeScene").SetValue(c, 1f);
+		LoadMainMenu c = (LoadMainMenu)new GameObject("LoadMainMenu").AddComponent(typeof(LoadMainMenu));
+		c.nameScene4G = "Main menu 4G";
+		c.timeScene = 1f;
 	}
 }
 
@@ -39,7 +38,7 @@ static class Program
 {
 	static int Main(string[] args)
 	{
-		Dictionary<string, Action> registro = Escenas.Registro();
+		Dictionary<string, Action> registro = Escenarios.Registro();
 		Motor.ConstruirEscena = nombre =>
 		{
 			if (registro.TryGetValue(nombre, out Action construir)) construir();

@@ -18,7 +18,7 @@ public class MenuTests : IDisposable
 		Motor.CarpetaPrefs = carpeta;
 		Motor.Reiniciar();
 		// The start program's scene registry, as Program.Main uses it.
-		var registro = (Dictionary<string, Action>)Type.GetType("Escenas, Inicio").GetMethod("Registro", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+		var registro = Escenarios.Registro();
 		Motor.ConstruirEscena = n => { if (registro.TryGetValue(n, out Action a)) a(); };
 		Motor.Salir = () => salio = true;
 	}
