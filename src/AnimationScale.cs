@@ -55,6 +55,10 @@ public class AnimationScale : MonoBehaviour {
 		StartCoroutine("SlideScale");
 	}
 	
+	// ScoreCareerGUI broadcasts these to its sign when it shows or hides it.
+	void Active() { PlaySequence(); }
+	void Deactive() { DeactiveMe(); }
+	
 	IEnumerator SlideScale()
   	{
 		while(increment < 1.0f)
