@@ -9,16 +9,16 @@ using UnityEngine;
 
 static partial class Escenas
 {
-	static partial void RegistrarJuego(Dictionary<string, Action> d) { Juego.Registrar(d); }
+	static partial void RegistrarJuego(Dictionary<string, Action> d) { EscenasJuego.Registrar(d); }
 }
 
-static class Juego
+public static class EscenasJuego
 {
 	static readonly string[] Temporadas = { "Clasico", "Septiembre", "Zombie", "Summer" };
 	static readonly GameMode[] Modos = { GameMode.CareerClasico, GameMode.CareerSeptiembre, GameMode.CareerZombie, GameMode.CareerSummer };
 	static readonly int[] NivelesPorTemporada = { 30, 20, 30, 30 };
 
-	internal static void Registrar(Dictionary<string, Action> d)
+	public static void Registrar(Dictionary<string, Action> d)
 	{
 		d["SelectedMode 4G"] = SeleccionTemporada;
 		for (int i = 0; i < 4; i++)

@@ -142,7 +142,7 @@ public class SelectedLevels : MonoBehaviour {
 	void LateUpdate () {
 		if(Application.platform == RuntimePlatform.Android){
 			if(Input.GetKeyUp(KeyCode.Escape)){
-				Application.LoadLevel("Main Menu 4G");
+				Application.LoadLevel("Main menu 4G");
 			}
 			return;
 		}

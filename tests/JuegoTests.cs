@@ -1,0 +1,191 @@
+// The game: a Clasico level played through the start program's scenes to a win, then the rules it
+// rests on (orders, win or game over, combos, pause).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class JuegoTests : IDisposable
+{
+	readonly string carpeta = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
+
+	public JuegoTests()
+	{
+		Motor.CarpetaPrefs = carpeta;
+		Motor.Reiniciar();
+		Motor.CargarRecurso = null;
+		Dictionary<string, Action> escenas = new Dictionary<string, Action>();
+		EscenasJuego.Registrar(escenas);
+		Motor.ConstruirEscena = nombre => { if (escenas.ContainsKey(nombre)) escenas[nombre](); };
+		// the music object the menus leave behind
+		GameObject audio = new GameObject("audio");
+		audio.AddComponent(typeof(AudioSource));
+		audio.AddComponent(typeof(ChangeAudio));
+	}
+	public void Dispose() { Motor.Reiniciar(); if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true); }
+
+	static void Tocar(string nombre) { Vector2 p = Motor.EnPantalla(GameObject.Find(nombre)); Motor.Tocar(p.x, p.y); Motor.Frames(3); }
+	static void Pulsar(string estilo)
+	{
+		Dibujo d = Motor.UltimoGUI.First(x => x.estilo == estilo);
+		Motor.Tocar(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2);
+		Motor.Frames(3);
+	}
+	static void Arrastrar(GameObject desde, GameObject hasta)
+	{
+		Vector2 a = Motor.EnPantalla(desde), b = Motor.EnPantalla(hasta);
+		Motor.Arrastrar(a.x, a.y, b.x, b.y);
+		Motor.Frames(13);
+	}
+	static void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frames(10); }
+
+	// level 1 of Clasico, from its first tap until orders come (each asks for one Bistec taco)
+	static OrderManager Jugar()
+	{
+		GameSettings.CurrentCareerLevel = 1;
+		GameSettings.SetUnlokedCarrerLevel();
+		Cargar("CareerClasico 4G");
+		Pulsar("tapToContinue");
+		Motor.Esperar(4);
+		Assert.Equal(GameState.Playing, GameManager.current.state);
+		return GameManager.current.OrderManager;
+	}
+	static Order Pedido() { return (Order)UnityEngine.Object.FindObjectOfType(typeof(Order)); }
+
+	// a taco as a TacoMaker makes it, held by a drag
+	static Drag Taco(IngredientType carne)
+	{
+		GameObject go = new GameObject("Taco");
+		Taco taco = (Taco)go.AddComponent(typeof(Taco));
+		taco.myMaker = (TacoMaker)GameObject.Find("Area Tacos/Area 0").GetComponent(typeof(TacoMaker));
+		taco.meat = carne;
+		Drag drag = (Drag)go.AddComponent(typeof(Drag));
+		drag.enabled = false;
+		return drag;
+	}
+
+	[Fact]
+	public void AClasicoLevelPlayedToAWinStoresItsResultsAndUnlocksTheNextLevel()
+	{
+		Cargar("SelectedLevelCareerClasico 4G");
+		Tocar("1");
+		Pulsar("startButton");
+		Motor.Esperar(1);
+		Assert.Equal("BeganClasico 4G", Application.loadedLevelName);
+		Tocar("Intro");
+		Motor.Frames(3);
+		Pulsar("tapToContinue");
+		Motor.Esperar(4);
+		GameObject area = GameObject.Find("Area Tacos/Area 0");
+		for (int i = 0; i < 4; i++)
+		{
+			Arrastrar(GameObject.Find("Ingredientes/Tortilla"), area);
+			Arrastrar(GameObject.Find("Ingredientes/Bistec"), area);
+			Arrastrar(GameObject.Find("Taco(Clone)"), Pedido().gameObject);
+		}
+		Motor.Esperar(4);
+
+		Assert.Equal("WinCareerClasico 4G", Application.loadedLevelName);
+		Assert.Equal("40", ((TextMesh)GameObject.Find("Sign/MoneyText").GetComponent(typeof(TextMesh))).text);
+		Assert.Equal("Oro", ((Renderer)GameObject.Find("Sign/Medal").GetComponent(typeof(Renderer))).material.name);
+		Assert.Equal(2, GameSettings.GetUnlokedCarrerLevel());
+		Assert.Equal(4, GameSettings.OrderCareer);
+		Assert.Equal(1, GameSettings.MedalCareer);
+		Assert.True(GameSettings.GameTimeCareer > 0);
+	}
+
+	[Fact]
+	public void AnOrderTakesTheTacoItAsksForAndRejectsAnother()
+	{
+		OrderManager om = Jugar();
+		Order order = Pedido();
+		int rechazos = 0;
+		order.TacoRejectedEvt += () => rechazos++;
+
+		order.SendMessage("OnDrop", Taco(IngredientType.Chorizo));
+		Motor.Frame();
+		Assert.Equal(1, rechazos);
+		Assert.Equal(-5, GameManager.current.score);
+		Assert.Equal(1, order.CurrentTotalTacos);
+
+		order.SendMessage("OnDrop", Taco(IngredientType.Bistec));
+		Motor.Frame();
+		Assert.True(order == null);
+		Assert.Equal(1, om.ordersFine);
+		Assert.Equal(5, GameManager.current.score);
+	}
+
+	[Fact]
+	public void AnOrderWhoseLifeRunsOutIsLost()
+	{
+		OrderManager om = Jugar();
+		Order order = Pedido();
+		order.life = 1;
+		Motor.Esperar(0.5f);
+		Assert.Equal(0, om.ordersLost);
+		Motor.Esperar(1);
+		Assert.True(order == null);
+		Assert.Equal(1, om.ordersLost);
+	}
+
+	[Fact]
+	public void TheLastOrderWinsWithOrdersToWinServedAndLosesWithFewer()
+	{
+		OrderManager om = Jugar();
+		om.orderCount = om.ordersToCreate;
+		om.OrderSucceed(0);
+		om.OrderSucceed(0);
+		om.OrderFail(0);
+		Assert.Equal(GameState.Playing, GameManager.current.state);
+		om.OrderFail(0);
+		Assert.Equal(GameState.GameOver, GameManager.current.state);
+		Assert.Equal(1, GameSettings.GetUnlokedCarrerLevel());
+		Assert.Equal(2, GameSettings.OrderCareerAux);
+		Assert.Equal("GameOverCareerClasico 4G", GameSettings.LoadedLevel);
+
+		om = Jugar();
+		om.orderCount = om.ordersToCreate;
+		for (int i = 0; i < 3; i++) om.OrderSucceed(0);
+		om.OrderFail(0);
+		Assert.Equal(GameState.Win, GameManager.current.state);
+		Assert.Equal(2, GameSettings.GetUnlokedCarrerLevel());
+		Assert.Equal(2, GameSettings.MedalCareer);
+	}
+
+	[Fact]
+	public void TacosWithinTheComboTimeAddUpAndAFailureOrAGapEndsTheCombo()
+	{
+		OrderManager om = Jugar();
+		om.UpdateCombo(true);
+		Motor.Esperar(1);
+		om.UpdateCombo(true);
+		Assert.Equal(2, om.currentCombo);
+		om.UpdateCombo(false);
+		Assert.Equal(0, om.currentCombo);
+		om.UpdateCombo(true);
+		Motor.Esperar(GameManager.current.maxTimeForCombo + 0.1f);
+		Assert.Equal(0, om.currentCombo);
+	}
+
+	[Fact]
+	public void PauseStopsTheClockAndTheOrdersUntilResumed()
+	{
+		Jugar();
+		Order order = Pedido();
+		TextMesh reloj = (TextMesh)GameObject.Find("GameHUD/Clock").GetComponent(typeof(TextMesh));
+		Motor.Tecla(KeyCode.Escape);
+		Motor.Frames(2);
+		Assert.Equal(GameState.Paused, GameManager.current.state);
+		string hora = reloj.text;
+		float vida = order.life;
+		Motor.Esperar(3);
+		Assert.Equal(hora, reloj.text);
+		Assert.Equal(vida, order.life);
+		Motor.Tecla(KeyCode.Escape);
+		Motor.Esperar(1);
+		Assert.Equal(GameState.Playing, GameManager.current.state);
+		Assert.True(order.life < vida);
+	}
+}
