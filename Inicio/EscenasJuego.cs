@@ -225,6 +225,37 @@ public static class EscenasJuego
 		{
 			GameObject sa = Spawn(Ingredientes[i].ToString(), fila.transform, -230 + 65 * i, -125, Ingredientes[i]);
 			Poner<IngredientVisibility>(sa).ingredient = Ingredientes[i];
+			// Summer: a crab lands on this point and blocks the ingredient until tapped
+			if (modo == GameMode.CareerSummer)
+				((SpawnArea)sa.GetComponent(typeof(SpawnArea))).crabPointList.Add(Poner<CrabPoint>(Objeto("CrabPoint", sa.transform, -255 + 65 * i, -100, -2)));
+		}
+		if (modo == GameMode.CareerZombie)
+		{
+			// hands come from the screen edges (ConfiguracionEscenario sets their times)
+			HandZombieManager hz = Poner<HandZombieManager>(Objeto("HandZombieManager", null, 0, 0));
+			hz.hand1 = PrefabMano("Hand1");
+			hz.hand2 = PrefabMano("Hand2");
+			hz.positionCornerLeftUp = new Vector3(-260, 155, -5);
+			hz.positionCornerRightDown = new Vector3(260, -40, -5);
+			hz.areaError = 20;
+			config.handZombieManager = hz;
+		}
+		if (modo == GameMode.CareerSummer)
+		{
+			// wet notes, and the crabs that the CrabManager sends from the bottom corners
+			orderManager.prefabSummerOnly = PrefabPedido();
+			CrabManager cm = Poner<CrabManager>(Objeto("CrabManager", null, 0, 0));
+			cm.respawnPoints = new[] { Objeto("Respawn 0", cm.transform, -270, -170).transform, Objeto("Respawn 1", cm.transform, 270, -170).transform };
+			cm.deadSounds = cm.damageSounds = new AudioClip[0];
+			config.crabMgr = cm;
+			string[] animaciones = { "c1walk", "c1jump", "c1idle", "c1hit", "c2walk", "c2jump", "c2idle", "c2hit1", "c2hit2", "c2mad", "cMadWalk", "cMadJump" };
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject crab = Tocable(Objeto("Crab " + i, null, 0, 0, 150), 0.8f, 0.6f);
+				crab.transform.localScale = new Vector3(50, 50, 1);
+				Poner<AnimatedSprite>(crab).animations = Array.ConvertAll(animaciones, a => new SpriteFrameAnimation { name = a, frames = new[] { 0 } });
+				Poner<Crab>(crab);
+			}
 		}
 		if (modo == GameMode.CareerClasico)
 		{
@@ -249,6 +280,16 @@ public static class EscenasJuego
 		Poner<DestroyOnInvalidate>(p);
 		Poner<SpawnArea>(sa).prefab = (Drag)p.GetComponent(typeof(Drag));
 		return sa;
+	}
+
+	// a zombie hand; a touch on it reaches HandZombie through TouchZombie
+	static GameObject PrefabMano(string nombre)
+	{
+		GameObject p = Motor.Prefab(nombre);
+		p.etiqueta = "Hand";
+		Poner<HandZombie>(p);
+		Poner<TouchZombie>(Tocable(Objeto("Mano", p.transform, 0, 0), 40, 40));
+		return p;
 	}
 
 	static Taco PrefabTaco()
