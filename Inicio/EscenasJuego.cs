@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-static partial class Escenas
+static partial class Escenarios
 {
 	static partial void RegistrarJuego(Dictionary<string, Action> d) { EscenasJuego.Registrar(d); }
 }
