@@ -31,6 +31,13 @@ public static class EscenasJuego
 			d["GameOverCareer" + Temporadas[t] + " 4G"] = () => Resultado(Modos[t], Temporadas[t], false);
 		}
 		d["SelectedLevelTimeAttack 4G"] = () => SeleccionNivel(GameMode.TimeAttack, 3, null);
+		d["TimeAttack 4G"] = () => Partida(GameMode.TimeAttack, null);
+		d["WinTimeAttack 4G"] = ResultadoTimeAttack;
+		d["Arcade 4G"] = () => Partida(GameMode.Arcade, "Niveles/Arcade");
+		d["GameOverArcade 4G"] = ResultadoArcade;
+		d["Gracias"] = Gracias;
+		// SelectedLevels picks the Micro scene on narrow screens; its results are named after it
+		foreach (string r in new[] { "CareerSummer", "WinCareerSummer", "GameOverCareerSummer" }) d[r + " Micro"] = d[r + " 4G"];
 		// intro and interlude scenes (SelectedLevels.cs:213-263): a tap goes on to the season's level
 		foreach (string intro in new[] { "BeganClasico 4G", "Inter 3 4G", "Inter 1 4G" }) d[intro] = () => Intro("CareerClasico 4G");
 		d["BeganSeptiembre 4G"] = () => Intro("CareerSeptiembre 4G");
@@ -39,8 +46,10 @@ public static class EscenasJuego
 
 		// GameHUD loads "Animations Taquero/<name>" at the end of a run
 		Func<string, Type, UnityEngine.Object> previo = Motor.CargarRecurso;
+		// and TutorialManager its messages, "Tutorial/<kind>": a TutorialMessage with a text
 		Motor.CargarRecurso = (ruta, tipo) =>
-			ruta.StartsWith("Animations Taquero/") ? Motor.Prefab(ruta.Substring(19)) : previo != null ? previo(ruta, tipo) : null;
+			ruta.StartsWith("Animations Taquero/") ? Motor.Prefab(ruta.Substring(19)) :
+			ruta.StartsWith("Tutorial/") ? PrefabMensaje(ruta.Substring(9)) : previo != null ? previo(ruta, tipo) : null;
 	}
 
 	// ---------------------------------------------------------------- helpers
@@ -87,9 +96,10 @@ public static class EscenasJuego
 	}
 
 	// a scene that a tap anywhere leaves for the next one (TouchTrigger in Trigger mode)
-	static GameObject Continuar(string nombre, string escena)
+	static GameObject Continuar(string nombre, string escena) { return Disparador(Objeto(nombre, null, 0, 0, 10), escena); }
+	static GameObject Disparador(GameObject go, string escena)
 	{
-		GameObject go = Tocable(Objeto(nombre, null, 0, 0, 10), 600, 400);
+		Tocable(go, 600, 400);
 		TouchTrigger t = Poner<TouchTrigger>(go);
 		t.type = TouchTrigger.TouchTriggerEvent.Down;
 		t.mode = TouchTrigger.TouchTriggerMode.Trigger;
@@ -174,6 +184,39 @@ public static class EscenasJuego
 		Continuar("Continue", "SelectedLevelCareer" + temporada + " 4G");
 	}
 
+	// Time Attack's result: the run's time and the level's best
+	static void ResultadoTimeAttack()
+	{
+		Camara("Main Camera", null);
+		Poner<LoadTimeTimeAttack>(Texto("Time", null, 0, 40).gameObject).aux = true;
+		Poner<LoadTimeTimeAttack>(Texto("BestTime", null, 0, 0).gameObject);
+		Continuar("Continue", "SelectedLevelTimeAttack 4G");
+	}
+
+	// Arcade's game over: the best orders served (its best score shows when Arcade starts)
+	static void ResultadoArcade()
+	{
+		Camara("Main Camera", null);
+		Poner<LoadOrdersArcade>(Texto("Orders", null, 0, 40).gameObject);
+		Continuar("Continue", "Main menu 4G");
+	}
+
+	// after the unlock-all purchase: a tap brings the message, whose tap goes back to the seasons
+	static void Gracias()
+	{
+		Camara("Main Camera", null);
+		Poner<ClickCongratulations>(Objeto("Gracias", null, 0, 0)).congratulations = Disparador(Motor.Prefab("Congratulations"), "SelectedMode 4G");
+	}
+
+	// a tutorial message: TutorialManager sets its text, which shows on the child TextMesh
+	static GameObject PrefabMensaje(string nombre)
+	{
+		GameObject p = Motor.Prefab(nombre);
+		Poner<TutorialMessage>(p);
+		Texto("Text", p.transform, 0, 0);
+		return p;
+	}
+
 	// ---------------------------------------------------------------- gameplay
 	static readonly IngredientType[] Ingredientes = {
 		IngredientType.Tortilla, IngredientType.Bistec, IngredientType.Chorizo, IngredientType.Lengua,
@@ -191,7 +234,7 @@ public static class EscenasJuego
 		GameObject om = Objeto("Order Manager", null, 0, 110);
 		for (int i = 0; i < 4; i++) Objeto("Spawn " + i, om.transform, -180 + 120 * i, 110);
 		OrderManager orderManager = Poner<OrderManager>(om);
-		orderManager.prefab = PrefabPedido();
+		orderManager.prefab = modo == GameMode.TimeAttack ? PrefabPedidoTimeAttack() : PrefabPedido("Order");
 		orderManager.colors = new[] { new Color(1, 0.8f, 0.6f, 1), new Color(0.6f, 1, 0.6f, 1), new Color(0.6f, 0.8f, 1, 1), new Color(1, 1, 0.6f, 1) };
 		orderManager.orderCompleteSnds = new AudioClip[0];
 
@@ -218,6 +261,16 @@ public static class EscenasJuego
 			Poner<TacoMaker>(area).prefab = taco;
 			Poner<DropArea>(area).area = new Rect((x * 800 / 480 - 50) * 960 / 800, (y * 480 / 320 - 15) * 640 / 480, 120, 160);
 		}
+		// after the taco areas, which it gathers when it wakes
+		Poner<TutorialManager>(Objeto("TutorialManager", null, 0, 0));
+		if (modo == GameMode.Arcade)
+		{
+			// orders never stop; the stages come from the Arcade lines
+			orderManager.ordersToCreate = -1;
+			orderManager.orderLife = 10;
+			orderManager.spawnDelay = 4;
+			Poner<ArcadeOrderSettings>(om).modules = new[] { new OrderModule(), new OrderModule(), new OrderModule() };
+		}
 
 		// the ingredients along the bottom: a touch on one starts a drag of a new one
 		GameObject fila = Objeto("Ingredientes", null, 0, 0);
@@ -243,7 +296,7 @@ public static class EscenasJuego
 		if (modo == GameMode.CareerSummer)
 		{
 			// wet notes, and the crabs that the CrabManager sends from the bottom corners
-			orderManager.prefabSummerOnly = PrefabPedido();
+			orderManager.prefabSummerOnly = PrefabPedido("Wet Order");
 			CrabManager cm = Poner<CrabManager>(Objeto("CrabManager", null, 0, 0));
 			cm.respawnPoints = new[] { Objeto("Respawn 0", cm.transform, -270, -170).transform, Objeto("Respawn 1", cm.transform, 270, -170).transform };
 			cm.deadSounds = cm.damageSounds = new AudioClip[0];
@@ -301,13 +354,23 @@ public static class EscenasJuego
 		return taco;
 	}
 
-	static Order PrefabPedido()
+	static Order PrefabPedido(string nombre)
 	{
-		GameObject p = Tocable(Motor.Prefab("Order"), 100, 80);
+		GameObject p = Tocable(Motor.Prefab(nombre), 100, 80);
 		Order order = Poner<Order>(p);
 		Poner<DropArea>(p).area = new Rect(0, 0, 120, 160);
 		Poner<SetAreaFromTransform>(p);
 		Poner<Sprite_TM>(Objeto("Nota", p.transform, 0, 0));
+		return order;
+	}
+
+	// a Time Attack order shows its one taco line itself: row "1" under the order
+	static Order PrefabPedidoTimeAttack()
+	{
+		Order order = PrefabPedido("Order");
+		GameObject fila = Objeto("1", order.transform, 0, 0);
+		Poner<OrderTimeAttack>(fila);
+		Fila(fila.transform);
 		return order;
 	}
 
@@ -345,13 +408,14 @@ public static class EscenasJuego
 		GameObject visor = Tocable(Objeto("OrderViewer", null, 0, 25, -10), 160, 60);
 		Poner<MeshRenderer>(Objeto("Orden grande", visor.transform, 0, 25, -10));
 		for (int fila = 1; fila <= 5; fila++)
-		{
-			GameObject f = Objeto("" + fila, visor.transform, -60 + 30 * (fila - 1), 25, -11);
-			Poner<OrderChangeImage>(Texto("Cantidad", f.transform, 0, 0).gameObject).ingredientMe = LocalTypeIngredient.numTacos;
-			Poner<OrderChangeImage>(Poner<Sprite_TM>(Objeto("Carne", f.transform, 0, 0)).gameObject).ingredientMe = LocalTypeIngredient.carne;
-			Poner<OrderChangeImage>(Poner<Sprite_TM>(Objeto("Chile", f.transform, 0, 0)).gameObject).ingredientMe = LocalTypeIngredient.chiles;
-			Poner<OrderChangeImage>(Poner<Sprite_TM>(Objeto("Cebolla", f.transform, 0, 0)).gameObject).ingredientMe = LocalTypeIngredient.cebolla;
-		}
+			Fila(Objeto("" + fila, visor.transform, -60 + 30 * (fila - 1), 25, -11).transform);
 		Poner<OrderViewer>(visor);
+	}
+	static void Fila(Transform f)
+	{
+		Poner<OrderChangeImage>(Texto("Cantidad", f, 0, 0).gameObject).ingredientMe = LocalTypeIngredient.numTacos;
+		Poner<OrderChangeImage>(Poner<Sprite_TM>(Objeto("Carne", f, 0, 0)).gameObject).ingredientMe = LocalTypeIngredient.carne;
+		Poner<OrderChangeImage>(Poner<Sprite_TM>(Objeto("Chile", f, 0, 0)).gameObject).ingredientMe = LocalTypeIngredient.chiles;
+		Poner<OrderChangeImage>(Poner<Sprite_TM>(Objeto("Cebolla", f, 0, 0)).gameObject).ingredientMe = LocalTypeIngredient.cebolla;
 	}
 }

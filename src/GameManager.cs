@@ -36,6 +36,14 @@ public class GameManager : MonoBehaviour {
 
 	void Awake () {
 		current = this;
+		// The first game of a save runs the tutorial.
+		GameSettings.IsTutorial = GameSettings.IsFirsGame;
+	}
+
+	void Update () {
+		// Arcade has no last order: the first order lost ends the run.
+		if(mode == GameMode.Arcade && state == GameState.Playing && OrderManager.ordersLost > 0)
+			state = GameState.GameOver;
 	}
 
 	public void IncrementScore (int points) {
@@ -43,7 +51,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A loss only keeps the orders of the run (the Aux value the game-over sign shows). A win stores
+	/// Arcade keeps its best score and orders (and the run's, in the Aux values). A loss only keeps the orders of the run (the Aux value the game-over sign shows). A win stores
 	/// orders, score, medal and time and unlocks the next level. Medals follow the three order targets
 	/// shown in the level select: all orders gold (1), the midpoint silver (2), the rest bronze (3).
 	/// </summary>
@@ -92,7 +100,13 @@ public class GameManager : MonoBehaviour {
 				}
 				else GameSettings.OrderCareerSummerAux = orders;
 				break;
+			case GameMode.Arcade:
+				GameSettings.ScoreArcade = score;
+				GameSettings.OrdersArcade = orders;
+				break;
 		}
+		// Any run played ends the first game (and its tutorial).
+		GameSettings.IsFirsGame = false;
 		// Result scenes are named after the gameplay scene, as the quit button names the level select.
 		GameSettings.LoadedLevel = (win ? "Win" : "GameOver") + Application.loadedLevelName;
 	}

@@ -632,9 +632,9 @@ public class OrderManager : MonoBehaviour {
 			while(!isRepeated)
 			{
 				isRepeated = true;
-				// Draws from 0 to totalNotes - 1. Entries already in the list, including ones from
-				// earlier calls, count as taken.
-				int indexRndNote = Random.Range(0,(int)totalNotes);
+				// Draws from 1 to totalNotes, as AddOrder counts orders from 1. Entries already in the
+				// list, including ones from earlier calls, count as taken.
+				int indexRndNote = Random.Range(1,(int)totalNotes + 1);
 				
 				foreach(int a in wetNotesIndexList)
 				{

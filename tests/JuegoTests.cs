@@ -19,6 +19,7 @@ public class JuegoTests : IDisposable
 		Dictionary<string, Action> escenas = new Dictionary<string, Action>();
 		EscenasJuego.Registrar(escenas);
 		Motor.ConstruirEscena = nombre => { if (escenas.ContainsKey(nombre)) escenas[nombre](); };
+		GameSettings.IsFirsGame = false; // a save past its first game, which runs the tutorial
 		// the music object the menus leave behind
 		GameObject audio = new GameObject("audio");
 		audio.AddComponent(typeof(AudioSource));
