@@ -230,9 +230,9 @@ public static class EscenasJuego
 		Poner<Camera>(Objeto("CameraPause", camaras.transform, 0, 0, -100)).orthographicSize = 160;
 		Poner<DragAndDropManager>(Objeto("DragAndDropManager", null, 0, 0));
 
-		// orders: four spawn slots along the top
+		// orders: four spawn slots along the top; Time Attack has one order at a time (OrderTimeAttack.current)
 		GameObject om = Objeto("Order Manager", null, 0, 110);
-		for (int i = 0; i < 4; i++) Objeto("Spawn " + i, om.transform, -180 + 120 * i, 110);
+		for (int i = 0; i < (modo == GameMode.TimeAttack ? 1 : 4); i++) Objeto("Spawn " + i, om.transform, -180 + 120 * i, 110);
 		OrderManager orderManager = Poner<OrderManager>(om);
 		orderManager.prefab = modo == GameMode.TimeAttack ? PrefabPedidoTimeAttack() : PrefabPedido("Order");
 		orderManager.colors = new[] { new Color(1, 0.8f, 0.6f, 1), new Color(0.6f, 1, 0.6f, 1), new Color(0.6f, 0.8f, 1, 1), new Color(1, 1, 0.6f, 1) };
@@ -248,7 +248,7 @@ public static class EscenasJuego
 		config.nameText2 = datos;
 
 		Hud();
-		VisorPedidos();
+		VisorPedidos(modo == GameMode.CareerSummer);
 
 		// four taco areas; a DropArea rect is in 960x640 units around the centre (y up), set so that a
 		// drag let go on the area (Drag.Area) meets it
@@ -402,13 +402,23 @@ public static class EscenasJuego
 		Poner<ComboViewer>(combo);
 	}
 
-	// the open order: a sheet with a row a line ("1".."5"), each with its count, meat, chile and onion
-	static void VisorPedidos()
+	// the open order: a sheet with a row a line ("1".."5"), each with its count, meat, chile and onion;
+	// in Summer a wet note shows its count on a wet text of its own
+	static void VisorPedidos(bool mojadas)
 	{
 		GameObject visor = Tocable(Objeto("OrderViewer", null, 0, 25, -10), 160, 60);
 		Poner<MeshRenderer>(Objeto("Orden grande", visor.transform, 0, 25, -10));
 		for (int fila = 1; fila <= 5; fila++)
-			Fila(Objeto("" + fila, visor.transform, -60 + 30 * (fila - 1), 25, -11).transform);
+		{
+			Transform f = Objeto("" + fila, visor.transform, -60 + 30 * (fila - 1), 25, -11).transform;
+			Fila(f);
+			if (mojadas)
+			{
+				OrderChangeImage mojada = Poner<OrderChangeImage>(Texto("Mojada", f, 0, 0).gameObject);
+				mojada.ingredientMe = LocalTypeIngredient.numTacos;
+				mojada.isWetMesh = true;
+			}
+		}
 		Poner<OrderViewer>(visor);
 	}
 	static void Fila(Transform f)
