@@ -24,7 +24,7 @@ public class ModosTests : IDisposable
 		audio.AddComponent(typeof(ChangeAudio));
 		GameSettings.IsFirsGame = false;
 	}
-	public void Dispose() { PlayGameServices.logros.Clear(); Motor.Reiniciar(); if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true); }
+	public void Dispose() { PlayGameServices.logros.Clear(); GoogleIAB.compras.Clear(); Motor.Reiniciar(); if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true); }
 
 	static void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frames(10); }
 	static void Tocar(GameObject go) { Vector2 p = Motor.EnPantalla(go); Motor.Tocar(p.x, p.y); Motor.Frames(3); }
@@ -217,5 +217,21 @@ public class ModosTests : IDisposable
 
 		Jugar("CareerClasico 4G");
 		Assert.Equal(GameState.Playing, GameManager.current.state);
+	}
+
+	[Fact]
+	public void UnlockAllGoesToGraciasUnpaidAndTheSeasonSelectUnlocksOnlyWithAPurchase()
+	{
+		Cargar("SelectedMode 4G");
+		Pulsar("UnlockAllButton");
+		Motor.Esperar(2);
+		Assert.Equal("Gracias", Application.loadedLevelName);
+		Assert.Equal(0, GameSettings.GetUnlokedCarrerTypeMode());
+
+		GoogleIAB.AgregarCompraDePrueba();
+		Cargar("SelectedMode 4G");
+		Assert.Equal(3, GameSettings.GetUnlokedCarrerTypeMode());
+		Assert.Equal(2, GameSettings.PurchasedUnlockAll);
+		Assert.Equal(2, GameSettings.DisplayAdds);
 	}
 }
