@@ -51,9 +51,10 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Arcade keeps its best score and orders (and the run's, in the Aux values). A loss only keeps the orders of the run (the Aux value the game-over sign shows). A win stores
-	/// orders, score, medal and time and unlocks the next level. Medals follow the three order targets
-	/// shown in the level select: all orders gold (1), the midpoint silver (2), the rest bronze (3).
+	/// A career loss only keeps the orders of the run (the Aux value the game-over sign shows). A win
+	/// stores orders, score, medal and time and unlocks the next level. Medals follow the three order
+	/// targets shown in the level select: all orders gold (1), the midpoint silver (2), the rest
+	/// bronze (3). Arcade keeps its best score and orders (GameSettings keeps the run's as Aux).
 	/// </summary>
 	void EndRun (bool win) {
 		int orders = OrderManager.ordersFine;
