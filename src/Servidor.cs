@@ -5,10 +5,10 @@ using System.Collections.Generic;
 
 public class Servidor : MonoBehaviour {
 
-	private const string urlServer = "http://203.0.113.10/tacopedia/";
+	public static readonly string urlServer = Environment.GetEnvironmentVariable("JUEGO_SERVIDOR") ?? "http://203.0.113.10/tacopedia/";
 
-	private const string nombreClave = "API_KEY_NAME";
-	private const string clave = "API_KEY_PLACEHOLDER";
+	public const string nombreClave = "API_KEY_NAME";
+	public const string clave = "API_KEY_PLACEHOLDER";
 
 	//Variables HideInInspector
 	[HideInInspector]

@@ -1,0 +1,8 @@
+/// <summary>
+/// Estado de una peticion al servidor en curso.
+/// </summary>
+public enum EstadoTransaccion {
+	Disponible,
+	Ejecucion,
+	Terminado
+}

@@ -1,0 +1,6 @@
+// Espacios de nombres de TacoApp que importan algunos scripts; los tipos viven en el global.
+namespace TacoApp.Dominio {
+}
+
+namespace TacoApp.Servicios.Web {
+}
