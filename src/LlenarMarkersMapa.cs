@@ -90,7 +90,7 @@ public class LlenarMarkersMapa : MonoBehaviour {
 		poputMarker.taqueria = taqueria;
 		poputMarker.id = taqueria.idTaqueria;
 
-		MostrarOcultarPoput mostrarOcultarPoput = GameObject.Find ("Marker"+taqueria.idTaqueria+"Imagen"+taqueria.idTaqueria).transform.GetComponent<MostrarOcultarPoput> ();
+		MostrarOcultarPoput mostrarOcultarPoput = GameObject.Find ("Marker"+taqueria.idTaqueria+"/Imagen"+taqueria.idTaqueria).transform.GetComponent<MostrarOcultarPoput> ();
 		mostrarOcultarPoput.num_Comentarios = taqueria.cantidadComentarios;
 		
 		

@@ -13,7 +13,7 @@ public class Mapa : MonoBehaviour {
     void Awake()
     {
         //Para que no aparezca el mapa al regresar a la escena, verifico si existe alguna instancia..
-        if (!GameObject.Find("MainTacoApp/Map(Clone)"))
+        if (!GameObject.Find("MainTacoApp(Clone)/Map(Clone)"))
         {
             //Si no existe alguna creo una...
             mapa = Instantiate(map, transform.position, Quaternion.identity) as GameObject;

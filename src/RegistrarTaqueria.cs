@@ -346,7 +346,7 @@ public class RegistrarTaqueria : Servidor {
 		punto4.sprite = logoCalificacionNada;
 		// SendMessage reaches only components on this same GameObject. If none has this method,
 		// Unity logs an error.
-		gameObject.SendMessage("ActualizarMensajeCalificacion");
+		gameObject.SendMessage("ActualizarMensajeCalificacion", DatosNuevaTaqueria.calificacion);
 	}
 	
 	public void BotonRadio2() {
@@ -359,7 +359,7 @@ public class RegistrarTaqueria : Servidor {
 		punto2.sprite = logoCalificacionLleno;
 		punto3.sprite = logoCalificacionNada;
 		punto4.sprite = logoCalificacionNada;
-		gameObject.SendMessage("ActualizarMensajeCalificacion");
+		gameObject.SendMessage("ActualizarMensajeCalificacion", DatosNuevaTaqueria.calificacion);
 	}
 	
 	public void BotonRadio3() {
@@ -372,7 +372,7 @@ public class RegistrarTaqueria : Servidor {
 		punto2.sprite = logoCalificacionLleno;
 		punto3.sprite = logoCalificacionLleno;
 		punto4.sprite = logoCalificacionNada;
-		gameObject.SendMessage("ActualizarMensajeCalificacion");
+		gameObject.SendMessage("ActualizarMensajeCalificacion", DatosNuevaTaqueria.calificacion);
 	}
 	
 	public void BotonRadio4() {
@@ -385,7 +385,7 @@ public class RegistrarTaqueria : Servidor {
 		punto2.sprite = logoCalificacionLleno;
 		punto3.sprite = logoCalificacionLleno;
 		punto4.sprite = logoCalificacionLleno;
-		gameObject.SendMessage("ActualizarMensajeCalificacion");
+		gameObject.SendMessage("ActualizarMensajeCalificacion", DatosNuevaTaqueria.calificacion);
 	}
 
 	/// <summary>

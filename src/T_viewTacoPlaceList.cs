@@ -199,4 +199,14 @@ public class T_viewTacoPlaceList : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// Names the chosen order on the sort button: keys s2_btn_sort1 to s2_btn_sort4 for Best, Near,
+    /// Latest and Comments.
+    /// </summary>
+    public void ActualizarTextos(Filtro filtro) {
+        if (s2_btn_sort2 != null) {
+            s2_btn_sort2.text = LanguageManagerApp.current.GetStringSpecific("s2_btn_sort" + ((int)filtro + 1));
+        }
+    }
+
 }

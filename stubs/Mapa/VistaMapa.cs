@@ -1,0 +1,88 @@
+// Stands in for the taqueria app's map view (a tile map): the component on Map(Clone), the object tagged
+// GameController under the persistent MainTacoApp object. It keeps a centre and a zoom, answers
+// Reinicio, RecargarCentrando, YesTouches and CentrarTaqueria, lets a drag move the centre while
+// touches are allowed, and after each move reports back to the screen's script as a map view does
+// while it loads its tiles: AnimacionLoading(true), ActualizarGPSZoom/Lat/Log, AnimacionLoading(false).
+using System.Collections;
+using UnityEngine;
+
+public class VistaMapa : MonoBehaviour
+{
+	public int zoom = 16;
+	public double latitud, longitud;
+	public bool toques = true;
+	public float tiempoCarga = 0.5f;
+	public TextMesh centro; // shows the centre and zoom
+	Vector2 inicio;
+
+	// The first load, where Reinicio starts it
+	void Start() { Reinicio(); }
+
+	// Back on the map screen: the saved centre and zoom, or the device when there is none
+	void Reinicio()
+	{
+		if (DatosTacoApp.zoom != null && DatosTacoApp.zoom.longitud != 0 && DatosTacoApp.zoom.latitud != 0)
+		{
+			latitud = DatosTacoApp.zoom.latitud;
+			longitud = DatosTacoApp.zoom.longitud;
+			if (DatosTacoApp.zoom.zoom != 0) zoom = DatosTacoApp.zoom.zoom;
+		}
+		else Dispositivo();
+		Mover();
+	}
+
+	void RecargarCentrando() { Dispositivo(); Mover(); }
+
+	void CentrarTaqueria()
+	{
+		double.TryParse(DatosTacoApp.taqueriaActual.latitud, out latitud);
+		double.TryParse(DatosTacoApp.taqueriaActual.longitud, out longitud);
+		zoom = 18;
+		Mover();
+	}
+
+	void YesTouches(bool activar) { toques = activar; }
+
+	void Dispositivo()
+	{
+		latitud = Input.location.lastData.latitude;
+		longitud = Input.location.lastData.longitude;
+	}
+
+	// A drag of more than a few pixels moves the centre by the distance dragged (256 px tiles)
+	void Update()
+	{
+		if (!toques || Input.touchCount == 0) return;
+		Touch t = Input.GetTouch(0);
+		if (t.phase == TouchPhase.Began) inicio = t.position;
+		if (t.phase != TouchPhase.Ended || ((Vector3)(t.position - inicio)).sqrMagnitude < 100) return;
+		double grados = 360.0 / (256 * System.Math.Pow(2, zoom));
+		longitud -= (t.position.x - inicio.x) * grados;
+		latitud -= (t.position.y - inicio.y) * grados;
+		Mover();
+	}
+
+	void Mover()
+	{
+		StopAllCoroutines();
+		StartCoroutine(Cargar());
+	}
+
+	IEnumerator Cargar()
+	{
+		if (centro != null) centro.text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.#####},{1:0.#####} zoom {2}", latitud, longitud, zoom);
+		Avisar("AnimacionLoading", true);
+		Avisar("ActualizarGPSZoom", zoom);
+		Avisar("ActualizarGPSLat", (float)latitud);
+		Avisar("ActualizarGPSLog", (float)longitud);
+		yield return new WaitForSeconds(tiempoCarga);
+		Avisar("AnimacionLoading", false);
+	}
+
+	// The screen's script is the Servidor of the scene (Principal on the map, TaqueriaMapa on a taqueria)
+	void Avisar(string mensaje, object valor)
+	{
+		foreach (Servidor s in FindObjectsOfType(typeof(Servidor)))
+			s.SendMessage(mensaje, valor, SendMessageOptions.DontRequireReceiver);
+	}
+}
