@@ -22,7 +22,7 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { Dimensionar(width, height); }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height) { }
-		void Dimensionar(int w, int h)
+		internal void Dimensionar(int w, int h)
 		{
 			ancho = Math.Max(w, 0); alto = Math.Max(h, 0);
 			pixeles = Enumerable.Repeat(Color.Blanco, ancho * alto).ToArray();
@@ -148,7 +148,7 @@ namespace UnityEngine
 		public Vector3 point { get; internal set; }
 	}
 
-	public sealed class Physics
+	public static class Physics
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, -1); }
 		// layers are not kept by the stand-in: the mask is not applied
@@ -253,7 +253,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class GUI
+	public static class GUI
 	{
 		static GUISkin porDefecto = new GUISkin { name = "default" };
 		static GUISkin actual;
