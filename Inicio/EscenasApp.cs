@@ -26,6 +26,7 @@ static partial class Escenas
 		{ "textoCorreoVacio", "panelTextoVacio" }, { "textoOldPasswordVacio", "panelTextoVacio" }, { "textoNewPasswordVacio", "panelTextoVacio" },
 		{ "textoReviewCadenaVacia", "mensajeReviewFallido" }, { "textoReviewErrorServidor", "mensajeReviewFallido" },
 		{ "textoDenunciaVacia", "mensajeDenunciaFallida" }, { "textoDenunciaErrorServidor", "mensajeDenunciaFallida" },
+		{ "best", "popupSort" }, { "near", "popupSort" }, { "latest", "popupSort" }, { "comments", "popupSort" },
 		{ "textoVacioNombre", "alertaDatos" }, { "textoVacioPlace", "alertaDatos" }, { "textoVacioTacos", "alertaDatos" }, { "textoVacioComentario", "alertaDatos" },
 	};
 	static GameObject appTacoApp, appMapa, appMarcador, appFila, appNoFila, appResena, appTaco, appMini;
@@ -246,6 +247,7 @@ static partial class Escenas
 			for (int i = 1; i <= 4; i++) AppHijo(pm.poputInfo, "GUI_E" + i).AddComponent(typeof(MeshRenderer));
 			GameObject imagen = AppHijo(p, "Imagen");
 			imagen.AddComponent(typeof(MeshRenderer));
+			imagen.AddComponent(typeof(Collider));
 			imagen.AddComponent(typeof(MostrarOcultarPoput));
 			AppHijo(imagen, "Chile").AddComponent(typeof(MeshRenderer));
 			pm.sizeNombreTaqueria = 20;
