@@ -11,7 +11,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-static partial class Escenas
+static partial class Escenarios
 {
 	// the localizer's labels that the scripts use (the rest are plain labels and are left out)
 	static readonly string[] appTextos = { "s3_label_place1", "s2_btn_sort2", "s7_rate1" };

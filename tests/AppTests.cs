@@ -33,7 +33,7 @@ public class AppTests : IDisposable
 	{
 		Motor.CarpetaPrefs = prefs;
 		Motor.Reiniciar();
-		var registro = (Dictionary<string, Action>)Type.GetType("Escenas, Inicio").GetMethod("Registro", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+		var registro = (Dictionary<string, Action>)Type.GetType("Escenarios, Inicio").GetMethod("Registro", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 		Motor.ConstruirEscena = n => { if (registro.TryGetValue(n, out Action a)) a(); };
 		DatosTacoApp.ResetAll();
 		DatosTacoApp.filtroBusqueda = Filtro.Best;
