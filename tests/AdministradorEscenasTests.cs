@@ -1,6 +1,4 @@
-// AdministradorEscenas' back stack with LoadLevel. AdministradorEscenas needs the missing Escenas enum, so
-// this file compiles once src/AdministradorEscenas.cs leaves the Scripts exclusion list (see Tests.csproj).
-#if ADMINISTRADOR_ESCENAS
+// AdministradorEscenas' back stack with LoadLevel.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -33,4 +31,3 @@ public class AdministradorEscenasTests : IDisposable
 		Assert.Equal(new[] { "mainScreenMap", "userProfileView", "userInfoEdit", "userProfileView", "mainScreenMap", "mainScreenList" }, cargadas);
 	}
 }
-#endif
