@@ -41,7 +41,7 @@ static partial class Escenarios
 	// A slide resting at the given share of the screen, coming in from (dx, dy) screens away.
 	static SlideGUI Slide(float x, float y, float w, float h, float dx, float dy)
 	{
-		float W = Screen.width, H = Screen.height;
+		float W = Motor.Ancho, H = Motor.Alto;   // the menu is laid out for the landscape screen
 		return new SlideGUI { positionRect = new Rect(x * W, y * H, w * W, h * H), offset = new Vector2(dx * W, dy * H) };
 	}
 

@@ -75,6 +75,9 @@ namespace UnityEngine
 				foreach (Invocacion inv in invocaciones.ToArray())
 					if (inv.cuando <= tiempo) { invocaciones.Remove(inv); if (inv.dueno && !Llamar(inv.dueno, inv.metodo)) Log("Trying to Invoke method: " + inv.dueno.GetType().Name + "." + inv.metodo + " couldn't be called."); }
 				Corrutinas(false);
+				// objects made during this frame start before its LateUpdate
+				foreach (MonoBehaviour mb in Activos())
+					if (mb.despierto && !mb.iniciado && Vivo(mb)) { mb.iniciado = true; Llamar(mb, "Start"); }
 				foreach (MonoBehaviour mb in Activos()) if (mb.iniciado && Vivo(mb)) Llamar(mb, "LateUpdate");
 				// one OnGUI pass, recorded
 				dibujos = new List<Dibujo>();
