@@ -13,21 +13,8 @@ using Xunit;
 
 public class AppTests : IDisposable
 {
-	static readonly string datos = Path.Combine(Path.GetTempPath(), "datos-" + Guid.NewGuid().ToString("N"));
 	static readonly System.Random azar = new System.Random();
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
-
-	// One server for the whole run, started before Servidor first reads its address
-	static AppTests()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int puerto = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		ServidorWeb.Sitio.Iniciar(puerto, datos);
-		Environment.SetEnvironmentVariable("JUEGO_SERVIDOR", "http://127.0.0.1:" + puerto + "/tacopedia/");
-		AppDomain.CurrentDomain.ProcessExit += (s, e) => { ServidorWeb.Sitio.Detener(); Directory.Delete(datos, true); };
-	}
 
 	public AppTests()
 	{
