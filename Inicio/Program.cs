@@ -40,7 +40,7 @@ static class Program
 	{
 		// a run points the app at the server replacement on this machine unless told otherwise
 		if (Environment.GetEnvironmentVariable("JUEGO_SERVIDOR") == null)
-			Environment.SetEnvironmentVariable("JUEGO_SERVIDOR", "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("JUEGO_PUERTO") ?? "8080") + "/tacopedia/");
+			Environment.SetEnvironmentVariable("JUEGO_SERVIDOR", "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("JUEGO_PUERTO") ?? "8080") + "/");
 		Dictionary<string, Action> registro = Escenarios.Registro();
 		Motor.ConstruirEscena = nombre =>
 		{

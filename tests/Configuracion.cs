@@ -14,7 +14,7 @@ static class ServidorDePruebas
 		int puerto = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
 		ServidorWeb.Sitio.Iniciar(puerto, datos);
-		System.Environment.SetEnvironmentVariable("JUEGO_SERVIDOR", "http://127.0.0.1:" + puerto + "/tacopedia/");
+		System.Environment.SetEnvironmentVariable("JUEGO_SERVIDOR", "http://127.0.0.1:" + puerto + "/");
 		System.AppDomain.CurrentDomain.ProcessExit += (s, e) => { ServidorWeb.Sitio.Detener(); System.IO.Directory.Delete(datos, true); };
 	}
 }
