@@ -70,25 +70,11 @@ public static class Servicios {
 	}
 
 	/// <summary>
-	/// Metros del dispositivo a la taqueria, con la misma formula que DatosTacoApp; sin GPS queda
-	/// la distancia que mando el servidor.
+	/// Metros del dispositivo a la taqueria: los que DatosTacoApp calcula para las taquerias de la
+	/// busqueda; sin GPS queda la distancia que mando el servidor.
 	/// </summary>
 	public static int ActualizarDistanciaTaquerias(Taqueria t) {
-		double M_PI = 0.01745329;
-		double M_1_PI = 57.29577951;
-		if(GPS()) {
-			try {
-				double longitud2 = double.Parse(t.longitud);
-				double latitud2 = double.Parse(t.latitud);
-				double longitud = longitud2 - Input.location.lastData.longitude;
-				double acosValue = Math.Sin(latitud2 * M_PI) * Math.Sin(Input.location.lastData.latitude * M_PI)
-					+ Math.Cos(latitud2 * M_PI) * Math.Cos(Input.location.lastData.latitude * M_PI) * Math.Cos(longitud * M_PI);
-				double dist = Math.Acos(acosValue) * M_1_PI;
-				return (int)(dist * 111.302 * 1000);
-			}
-			catch(Exception) {
-			}
-		}
+		DatosTacoApp.ActualizarDistanciaTaquerias();
 		return t.distancia;
 	}
 	#endregion
