@@ -171,9 +171,11 @@ static class Program
 				else if (c is TextMesh tm) partes.Add("TextMesh \"" + tm.text + "\"");
 				else if (c is InputField f) partes.Add("InputField \"" + f.text + "\"");
 				else if (c is Toggle tg) partes.Add("Toggle " + (tg.isOn ? "on" : "off"));
+				else if (c is Image im && im.sprite != null) partes.Add("Image " + im.sprite.rect.width + "x" + im.sprite.rect.height);
 				else if (c is AnimatedSprite an && an.Current != null) partes.Add("playing " + an.Current.name);
 				else if (c is Sprite_TM sp && sp.renderer.enabled) partes.Add("sprite " + sp.uvIndex); // the atlas frame drawn
 				else if (c is Collider col && col.enabled) partes.Add("collider");
+				if (c is Selectable se && !se.interactable) partes.Add("disabled");
 			}
 			if (partes.Count > 0) Console.WriteLine("objeto: " + Ruta(go.transform) + " | " + string.Join(" | ", partes).Replace("\n", "\\n"));
 		}
