@@ -226,7 +226,12 @@ public class AppTests : IDisposable
 		Assert.NotNull(fila.taqueria.imagen);
 		Hacer(Script<PrincipalLista>().BotonIrMapa);
 		Motor.Esperar(2);
-		Assert.True(Visible("Markers/Marker" + fila.taqueria.idTaqueria));
+		string marker = "Markers/Marker" + fila.taqueria.idTaqueria;
+		Assert.False(Visible(marker + "/poputInfo" + fila.taqueria.idTaqueria));
+		Vector2 pin = Motor.EnPantalla(GameObject.Find(marker + "/Imagen" + fila.taqueria.idTaqueria));
+		Motor.Tocar(pin.x, pin.y);
+		Motor.Frames(2);
+		Assert.Equal("El Vilsito", ((TextMesh)GameObject.Find(marker + "/poputInfo" + fila.taqueria.idTaqueria + "/NombreTaqueria").GetComponent(typeof(TextMesh))).text);
 	}
 
 	[Fact]
