@@ -174,6 +174,7 @@ static class Program
 				else if (c is AnimatedSprite an && an.Current != null) partes.Add("playing " + an.Current.name);
 				else if (c is Sprite_TM sp && sp.renderer.enabled) partes.Add("sprite " + sp.uvIndex); // the atlas frame drawn
 				else if (c is Collider col && col.enabled) partes.Add("collider");
+				else if (c is MeshRenderer r && r.enabled && r.materiales?.FirstOrDefault() is Material mt && mt.name != "Material") partes.Add("material " + mt.name); // e.g. a medal
 			}
 			if (partes.Count > 0) Console.WriteLine("objeto: " + Ruta(go.transform) + " | " + string.Join(" | ", partes).Replace("\n", "\\n"));
 		}
