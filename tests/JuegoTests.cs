@@ -7,40 +7,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JuegoTests : IDisposable
+public class JuegoTests : Partida
 {
-	readonly string carpeta = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
-
-	public JuegoTests()
-	{
-		Motor.CarpetaPrefs = carpeta;
-		Motor.Reiniciar();
-		Motor.CargarRecurso = null;
-		Dictionary<string, Action> escenas = new Dictionary<string, Action>();
-		EscenasJuego.Registrar(escenas);
-		Motor.ConstruirEscena = nombre => { if (escenas.ContainsKey(nombre)) escenas[nombre](); };
-		GameSettings.IsFirsGame = false; // a save past its first game, which runs the tutorial
-		// the music object the menus leave behind
-		GameObject audio = new GameObject("audio");
-		audio.AddComponent(typeof(AudioSource));
-		audio.AddComponent(typeof(ChangeAudio));
-	}
-	public void Dispose() { Motor.Reiniciar(); if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true); }
-
-	static void Tocar(string nombre) { Vector2 p = Motor.EnPantalla(GameObject.Find(nombre)); Motor.Tocar(p.x, p.y); Motor.Frames(3); }
-	static void Pulsar(string estilo)
-	{
-		Dibujo d = Motor.UltimoGUI.First(x => x.estilo == estilo);
-		Motor.Tocar(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2);
-		Motor.Frames(3);
-	}
-	static void Arrastrar(GameObject desde, GameObject hasta)
-	{
-		Vector2 a = Motor.EnPantalla(desde), b = Motor.EnPantalla(hasta);
-		Motor.Arrastrar(a.x, a.y, b.x, b.y);
-		Motor.Frames(13);
-	}
-	static void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frames(10); }
+	static void Tocar(string nombre) { Tocar(GameObject.Find(nombre)); }
 
 	// level 1 of Clasico, from its first tap until orders come (each asks for one Bistec taco)
 	static OrderManager Jugar()

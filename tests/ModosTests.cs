@@ -7,39 +7,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ModosTests : IDisposable
+public class ModosTests : Partida
 {
-	readonly string carpeta = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
-
-	public ModosTests()
-	{
-		Motor.CarpetaPrefs = carpeta;
-		Motor.Reiniciar();
-		Motor.CargarRecurso = null;
-		Dictionary<string, Action> escenas = new Dictionary<string, Action>();
-		EscenasJuego.Registrar(escenas);
-		Motor.ConstruirEscena = nombre => { if (escenas.ContainsKey(nombre)) escenas[nombre](); };
-		GameObject audio = new GameObject("audio");
-		audio.AddComponent(typeof(AudioSource));
-		audio.AddComponent(typeof(ChangeAudio));
-		GameSettings.IsFirsGame = false;
-	}
-	public void Dispose() { PlayGameServices.logros.Clear(); GoogleIAB.compras.Clear(); Motor.Reiniciar(); if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true); }
-
-	static void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frames(10); }
-	static void Tocar(GameObject go) { Vector2 p = Motor.EnPantalla(go); Motor.Tocar(p.x, p.y); Motor.Frames(3); }
-	static void Pulsar(string estilo)
-	{
-		Dibujo d = Motor.UltimoGUI.First(x => x.estilo == estilo);
-		Motor.Tocar(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2);
-		Motor.Frames(3);
-	}
-	static void Arrastrar(GameObject desde, GameObject hasta)
-	{
-		Vector2 a = Motor.EnPantalla(desde), b = Motor.EnPantalla(hasta);
-		Motor.Arrastrar(a.x, a.y, b.x, b.y);
-		Motor.Frames(13);
-	}
 	static GameObject Ingrediente(IngredientType t) { return GameObject.Find("Ingredientes/" + t); }
 	static GameObject Area() { return GameObject.Find("Area Tacos/Area 0"); }
 	static T[] Todos<T>() { return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }

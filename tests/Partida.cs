@@ -1,0 +1,42 @@
+// What the game's tests share: a fresh save, the game's scenes from the start program, the music
+// object the menus leave behind, and the player's taps and drags.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public abstract class Partida : IDisposable
+{
+	readonly string carpeta = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
+
+	protected Partida()
+	{
+		Motor.CarpetaPrefs = carpeta;
+		Motor.Reiniciar();
+		Motor.CargarRecurso = null;
+		Dictionary<string, Action> escenas = new Dictionary<string, Action>();
+		EscenasJuego.Registrar(escenas);
+		Motor.ConstruirEscena = nombre => { if (escenas.ContainsKey(nombre)) escenas[nombre](); };
+		GameSettings.IsFirsGame = false; // a save past its first game, which runs the tutorial
+		GameObject audio = new GameObject("audio");
+		audio.AddComponent(typeof(AudioSource));
+		audio.AddComponent(typeof(ChangeAudio));
+	}
+	public void Dispose() { PlayGameServices.logros.Clear(); GoogleIAB.compras.Clear(); Motor.Reiniciar(); if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true); }
+
+	protected static void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frames(10); }
+	protected static void Tocar(GameObject go) { Vector2 p = Motor.EnPantalla(go); Motor.Tocar(p.x, p.y); Motor.Frames(3); }
+	protected static void Pulsar(string estilo)
+	{
+		Dibujo d = Motor.UltimoGUI.First(x => x.estilo == estilo);
+		Motor.Tocar(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2);
+		Motor.Frames(3);
+	}
+	protected static void Arrastrar(GameObject desde, GameObject hasta)
+	{
+		Vector2 a = Motor.EnPantalla(desde), b = Motor.EnPantalla(hasta);
+		Motor.Arrastrar(a.x, a.y, b.x, b.y);
+		Motor.Frames(13);
+	}
+}
