@@ -304,18 +304,25 @@ public class AppTests : IDisposable
 		Assert.Equal(new[] { "1", "1", "1" }, new[] { Texto("Perfil/totalComentarios"), Texto("Perfil/totalTaqueriasSubidas"), Texto("Perfil/totalComentariosReportados") });
 	}
 
-	[Fact]
-	public void EditingTheProfileSavesANewEmailPasswordAndPhoto()
+	// a new account on its edit screen, changing its password to "nuevo123" after typing the old one given
+	static EditarPerfil NuevoPassword(string n, string anterior)
 	{
-		string n = Nuevo();
 		DatosTacoApp.usuario = Cuenta(n);
 		Cargar("userInfoEdit");
 		EditarPerfil e = Script<EditarPerfil>();
 		e.cambiarPassword.isOn = true;
 		Hacer(e.BotonCambiarPassword);
-		Escribir("oldPassword", "secreto1");
+		Escribir("oldPassword", anterior);
 		Escribir("newPassword", "nuevo123");
 		Escribir("repetirNewPassword", "nuevo123");
+		return e;
+	}
+
+	[Fact]
+	public void EditingTheProfileSavesANewEmailPasswordAndPhoto()
+	{
+		string n = Nuevo();
+		EditarPerfil e = NuevoPassword(n, "secreto1");
 		Escribir("correo", n + "@nuevo.mx");
 		Hacer(e.BotonTomarFoto);
 		TomarFoto();
@@ -333,14 +340,7 @@ public class AppTests : IDisposable
 	public void ChangingThePasswordNeedsTheOldOne()
 	{
 		string n = Nuevo();
-		DatosTacoApp.usuario = Cuenta(n);
-		Cargar("userInfoEdit");
-		EditarPerfil e = Script<EditarPerfil>();
-		e.cambiarPassword.isOn = true;
-		Hacer(e.BotonCambiarPassword);
-		Escribir("oldPassword", "otra1234");
-		Escribir("newPassword", "nuevo123");
-		Escribir("repetirNewPassword", "nuevo123");
+		EditarPerfil e = NuevoPassword(n, "otra1234");
 		Hacer(e.BotonActualizarCuenta);
 		Motor.Frames(3);
 		Assert.True(Visible("EditarPerfil/alertaFallida/textoOldPassword"));
