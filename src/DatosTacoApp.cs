@@ -141,12 +141,17 @@ public static class DatosTacoApp
     /// </summary>
     public static void ActualizarDistanciaTaquerias()
     {
+        ActualizarDistanciaTaquerias(taqueriasBusqueda);
+    }
+
+    public static void ActualizarDistanciaTaquerias(List<Taqueria> taquerias)
+    {
         double M_PI = 0.01745329;
         double M_1_PI = 57.29577951;
 
         if (Servicios.GPS())
         {
-            foreach (Taqueria t in taqueriasBusqueda)
+            foreach (Taqueria t in taquerias)
             {
                 // A bad coordinate throws in Parse and is skipped, keeping the old distance.
                 try

@@ -70,11 +70,11 @@ public static class Servicios {
 	}
 
 	/// <summary>
-	/// Metros del dispositivo a la taqueria: los que DatosTacoApp calcula para las taquerias de la
-	/// busqueda; sin GPS queda la distancia que mando el servidor.
+	/// Metros del dispositivo a la taqueria, calculados como DatosTacoApp lo hace; sin GPS queda la
+	/// distancia que mando el servidor.
 	/// </summary>
 	public static int ActualizarDistanciaTaquerias(Taqueria t) {
-		DatosTacoApp.ActualizarDistanciaTaquerias();
+		DatosTacoApp.ActualizarDistanciaTaquerias(new List<Taqueria> { t });
 		return t.distancia;
 	}
 	#endregion
