@@ -11,17 +11,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class AppTests : IDisposable
+public class AppTests : Partida
 {
 	static readonly System.Random azar = new System.Random();
-	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
 
 	public AppTests()
 	{
-		Motor.CarpetaPrefs = prefs;
-		Motor.Reiniciar();
-		var registro = (Dictionary<string, Action>)Type.GetType("Escenarios, Inicio").GetMethod("Registro", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-		Motor.ConstruirEscena = n => { if (registro.TryGetValue(n, out Action a)) a(); };
 		DatosTacoApp.ResetAll();
 		DatosTacoApp.filtroBusqueda = Filtro.Best;
 		DatosNuevaCuenta.Reset();
@@ -30,9 +25,7 @@ public class AppTests : IDisposable
 		AdministradorEscenas.Reset();
 	}
 
-	public void Dispose() { Motor.Reiniciar(); if (Directory.Exists(prefs)) Directory.Delete(prefs, true); }
-
-	static void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frame(); Motor.Frames(3); }
+	static new void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frame(); Motor.Frames(3); }
 	// what a wired UI button does: the call, then a frame
 	static void Hacer(Action a) { Motor.enFrame = true; try { a(); } finally { Motor.enFrame = false; } Motor.Frame(); }
 	static T Script<T>() { return (T)(object)UnityEngine.Object.FindObjectOfType(typeof(T)); }

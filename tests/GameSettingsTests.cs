@@ -5,13 +5,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class GameSettingsTests : IDisposable
+public class GameSettingsTests : Partida
 {
-	readonly string carpeta = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
-
-	public GameSettingsTests() { Motor.CarpetaPrefs = carpeta; Motor.Reiniciar(); }
-	public void Dispose() { Motor.Reiniciar(); if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true); }
-
 	[Fact]
 	public void NextSceneLoadsTheStoredLevelAtTheEndOfTheFrame()
 	{
@@ -78,6 +73,7 @@ public class GameSettingsTests : IDisposable
 	[Fact]
 	public void LevelsAndSeasonsUnlockOneStepAtATimeUntilResetAll()
 	{
+		GameSettings.ResetAll();
 		Assert.True(GameSettings.IsFirsGame);
 		GameSettings.IsFirsGame = false;
 		Assert.False(GameSettings.IsFirsGame);

@@ -8,31 +8,13 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class MenuTests : IDisposable
+public class MenuTests : Partida
 {
-	readonly string carpeta = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
 	bool salio;
 
-	public MenuTests()
-	{
-		Motor.CarpetaPrefs = carpeta;
-		Motor.Reiniciar();
-		// The start program's scene registry, as Program.Main uses it.
-		var registro = Escenarios.Registro();
-		Motor.ConstruirEscena = n => { if (registro.TryGetValue(n, out Action a)) a(); };
-		Motor.Salir = () => salio = true;
-	}
+	public MenuTests() { Motor.Salir = () => salio = true; }
 
-	public void Dispose()
-	{
-		GoogleIAB.compras.Clear();
-		Motor.Reiniciar();
-		if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true);
-	}
-
-	static void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frame(); Motor.Esperar(1); }
 	static Dibujo Boton(string estilo) { return Motor.UltimoGUI.FirstOrDefault(d => d.estilo == estilo); }
-	static void Pulsar(string estilo) { Dibujo d = Boton(estilo); Motor.Tocar(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2); Motor.Frames(2); }
 
 	[Fact]
 	public void TheLoaderGoesOnToTheMainMenuWhichDrawsItsButtons()
@@ -47,6 +29,7 @@ public class MenuTests : IDisposable
 	[Fact]
 	public void TimeAttackAndArcadeStayDisabledUntilTheFirstGameIsPlayed()
 	{
+		GameSettings.ResetAll();
 		Cargar("Main menu 4G");
 		Assert.True(Boton("careerButton").habilitado);
 		Assert.False(Boton("timeAttackButton").habilitado);

@@ -1,4 +1,4 @@
-// What the game's tests share: a fresh save, the game's scenes from the start program, the music
+// What the tests share: a fresh save in a temporary folder, the start program's scenes, the music
 // object the menus leave behind, and the player's taps and drags.
 using System;
 using System.Collections.Generic;
@@ -15,8 +15,8 @@ public abstract class Partida : IDisposable
 		Motor.CarpetaPrefs = carpeta;
 		Motor.Reiniciar();
 		Motor.CargarRecurso = null;
-		Dictionary<string, Action> escenas = new Dictionary<string, Action>();
-		EscenasJuego.Registrar(escenas);
+		// the start program's scene registry, as Program.Main uses it
+		Dictionary<string, Action> escenas = Escenarios.Registro();
 		Motor.ConstruirEscena = nombre => { if (escenas.ContainsKey(nombre)) escenas[nombre](); };
 		GameSettings.IsFirsGame = false; // a save past its first game, which runs the tutorial
 		GameObject audio = new GameObject("audio");
