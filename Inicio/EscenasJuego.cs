@@ -147,7 +147,7 @@ public static class EscenasJuego
 
 		// the sign with the level's bests and medal targets; its medal materials start with "none"
 		GameObject sign = Objeto("Sign", null, 160, 30);
-		Poner<MeshRenderer>(sign);
+		Poner<MeshRenderer>(sign).enabled = false; // hidden until a level is chosen
 		ScoreCareerGUI sc = Poner<ScoreCareerGUI>(sign);
 		sc.modeGame = modo;
 		sc.nameText = datos;

@@ -1,5 +1,5 @@
-// The start program's builders for the menu scenes: "Main menu 4G", the survey ("Encuesta") and the
-// sponsor banner ("SybeFenMenu"), and the "audio" prefab that the menus load from Resources. They
+// The start program's builders for the menu scenes: "Main menu 4G", the survey ("Encuesta"), the
+// sponsor banner ("SybeFenMenu") and the options ("Options 4G"), and the "audio" prefab that the menus load from Resources. They
 // build what the scripts look up and the inspector values they read; art is a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -14,6 +14,7 @@ static partial class Escenarios
 		d["Main menu 4G"] = MenuPrincipal;
 		d["Encuesta"] = EscenaEncuesta;
 		d["SybeFenMenu"] = EscenaSybeFen;
+		d["Options 4G"] = EscenaOpciones;
 		Func<string, Type, UnityEngine.Object> otro = Motor.CargarRecurso;
 		Motor.CargarRecurso = (ruta, tipo) => ruta == "audio" ? PrefabAudio() : otro != null ? otro(ruta, tipo) : null;
 	}
@@ -105,5 +106,13 @@ static partial class Escenarios
 		s.nextScene = "Main menu 4G";
 		s.SFXButton = new AudioClip { name = "SFXButton" };
 		s.loading = Motor.Prefab("loading");
+	}
+
+	static void EscenaOpciones()
+	{
+		OptionsMenu o = (OptionsMenu)new GameObject("OptionsMenu").AddComponent(typeof(OptionsMenu));
+		o.soundFXRect = new Rect(250, 120, 300, 80);
+		o.soundAmbientRect = new Rect(250, 220, 300, 80);
+		o.backRect = new Rect(20, 390, 150, 70);
 	}
 }

@@ -55,9 +55,10 @@ public class AnimationScale : MonoBehaviour {
 		StartCoroutine("SlideScale");
 	}
 	
-	// ScoreCareerGUI broadcasts these to its sign when it shows or hides it.
+	// ScoreCareerGUI broadcasts these to its sign when it shows or hides it; a sign that is not
+	// showing (its renderer off) has nothing to shrink.
 	void Active() { PlaySequence(); }
-	void Deactive() { DeactiveMe(); }
+	void Deactive() { if (gameObject.renderer.enabled) DeactiveMe(); }
 	
 	IEnumerator SlideScale()
   	{

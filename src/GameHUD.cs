@@ -163,7 +163,7 @@ public class GameHUD : MonoBehaviour
                    
                     // Quitting from the Arcade scene goes to the main menu and ends the Flurry
                     // "Arcade" timed event. Other scenes go back to "SelectedLevel" plus the scene
-                    // name.
+                    // name, the narrow-screen Micro scene to its season's 4G level select.
                     if (Application.loadedLevelName == "Arcade 4G")
                     {
                         GameSettings.LoadedLevel = "Main menu 4G";                        
@@ -171,7 +171,7 @@ public class GameHUD : MonoBehaviour
                     }
                     else
                     {
-                        GameSettings.LoadedLevel = "SelectedLevel"+Application.loadedLevelName;
+                        GameSettings.LoadedLevel = "SelectedLevel"+Application.loadedLevelName.Replace(" Micro", " 4G");
                     }
                     
                 }

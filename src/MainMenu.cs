@@ -84,7 +84,7 @@ public class MainMenu : MonoBehaviour {
         {
             skin = ENGskin;
         }
-        if (FacebookAndroid.isSessionValid())
+        if (!FacebookAndroid.isSessionValid())
         {
             fblogged = false;
         }

@@ -101,7 +101,7 @@ public class SelectedMode : MonoBehaviour {
 		
 		yield return 1;
 		Transform last;
-		last = transform.Find("clasico");
+		last = transform.Find("0");
 		if(last)
 		{
 			last.SendMessage("OnTouchDown", SendMessageOptions.DontRequireReceiver);	

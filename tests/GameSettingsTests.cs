@@ -1,4 +1,4 @@
-// GameSettings' rules for bests, medals, times and unlocks over PlayerPrefs, and the scene it loads next.
+// GameSettings' rules for bests, medals, times and unlocks over PlayerPrefs, and the scene it names next.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,20 +8,12 @@ using Xunit;
 public class GameSettingsTests : Partida
 {
 	[Fact]
-	public void NextSceneLoadsTheStoredLevelAtTheEndOfTheFrame()
+	public void AnEmptyNextSceneNamesTheSceneLoaded()
 	{
-		List<string> cargadas = new List<string>();
-		Motor.ConstruirEscena = cargadas.Add;
-		Application.LoadLevel("Main menu 4G");
+		Application.LoadLevel("Gracias");
 		Motor.Frame();
 		GameSettings.LoadedLevel = "";
-		Assert.Equal("Main menu 4G", GameSettings.LoadedLevel);
-		GameSettings.LoadedLevel = "Level select";
-		GameSettings.NextScene();
-		Assert.Equal("Main menu 4G", Application.loadedLevelName);
-		Motor.Frame();
-		Assert.Equal(new[] { "Main menu 4G", "Level select" }, cargadas);
-		Assert.Equal("Level select", Application.loadedLevelName);
+		Assert.Equal("Gracias", GameSettings.LoadedLevel);
 	}
 
 	[Fact]

@@ -40,7 +40,8 @@ public class JuegoTests : Partida
 	public void AClasicoLevelPlayedToAWinStoresItsResultsAndUnlocksTheNextLevel()
 	{
 		Cargar("SelectedLevelCareerClasico 4G");
-		Tocar("1");
+		// the last unlocked level is chosen on entering
+		Assert.Equal("1", ((TextMesh)GameObject.Find("Sign/LevelNumber").GetComponent(typeof(TextMesh))).text);
 		Pulsar("startButton");
 		Motor.Esperar(1);
 		Assert.Equal("BeganClasico 4G", Application.loadedLevelName);
@@ -140,7 +141,7 @@ public class JuegoTests : Partida
 	}
 
 	[Fact]
-	public void PauseStopsTheClockAndTheOrdersUntilResumed()
+	public void PauseStopsTheClockAndTheOrdersUntilResumedAndReplaysOrQuitsToTheLevelSelect()
 	{
 		Jugar();
 		Order order = Pedido();
@@ -157,5 +158,22 @@ public class JuegoTests : Partida
 		Motor.Esperar(1);
 		Assert.Equal(GameState.Playing, GameManager.current.state);
 		Assert.True(order.life < vida);
+
+		Motor.Tecla(KeyCode.Escape);
+		Motor.Frames(2);
+		Pulsar("replyButton");
+		Motor.Esperar(1);
+		Assert.Equal("CareerClasico 4G", Application.loadedLevelName);
+		Assert.Equal(GameState.Loading, GameManager.current.state);
+		// quitting the narrow-screen Summer level returns to the Summer level select
+		GameSettings.CurrentCareerSummerLevel = 1;
+		Cargar("CareerSummer Micro");
+		Pulsar("tapToContinue");
+		Motor.Esperar(4);
+		Motor.Tecla(KeyCode.Escape);
+		Motor.Frames(2);
+		Pulsar("quitButton");
+		Motor.Esperar(1);
+		Assert.Equal("SelectedLevelCareerSummer 4G", Application.loadedLevelName);
 	}
 }

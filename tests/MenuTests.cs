@@ -41,18 +41,6 @@ public class MenuTests : Partida
 	}
 
 	[Fact]
-	public void SeasonsStayLockedUnpaidAndUnlockOnceThePurchaseExists()
-	{
-		Cargar("Main menu 4G");
-		Assert.Equal(0, GameSettings.GetUnlokedCarrerTypeMode());
-		Assert.Equal(0, GameSettings.PurchasedUnlockAll);
-		GoogleIAB.AgregarCompraDePrueba();
-		Motor.Frames(2);
-		Assert.Equal(3, GameSettings.GetUnlokedCarrerTypeMode());
-		Assert.Equal(2, GameSettings.PurchasedUnlockAll);
-	}
-
-	[Fact]
 	public void BackShowsTheExitMessageItsBackButtonHidesItAndOkQuits()
 	{
 		Cargar("Main menu 4G");
@@ -68,5 +56,50 @@ public class MenuTests : Partida
 		Assert.False(salio);
 		Pulsar("okButton");
 		Assert.True(salio);
+	}
+
+	[Fact]
+	public void TheSurveysGoAndTheSponsorBannersCloseGoOnToTheMainMenu()
+	{
+		foreach (string[] pantalla in new[] { new[] { "Encuesta", "goButton" }, new[] { "SybeFenMenu", "close" } })
+		{
+			Cargar(pantalla[0]);
+			Pulsar(pantalla[1]);
+			Motor.Frame();
+			Assert.Equal("Main menu 4G", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void FacebookSignsInAndTheNextVisitOffersToSignOut()
+	{
+		Cargar("Main menu 4G");
+		Motor.Esperar(1);
+		Pulsar("loginENG");
+		Cargar("Main menu 4G");
+		Motor.Esperar(1);
+		Pulsar("logoutENG");
+		Assert.False(FacebookAndroid.isSessionValid());
+		Cargar("Main menu 4G");
+		Motor.Esperar(1);
+		Assert.NotNull(Boton("loginENG"));
+	}
+
+	[Fact]
+	public void TheOptionsTurnTheSoundsOffAndBackReturnsToTheMenu()
+	{
+		Cargar("Main menu 4G");
+		Motor.Esperar(1);
+		Pulsar("optionsButton");
+		Motor.Esperar(2);
+		Assert.Equal("Options 4G", Application.loadedLevelName);
+		Pulsar("soundFXOn");
+		Pulsar("soundAmbientOn");
+		Assert.False(GameSettings.IsSoundFX);
+		Assert.False(GameSettings.IsSoundAmbient);
+		Assert.NotNull(Boton("soundFXOff"));
+		Motor.Tecla(KeyCode.Escape);
+		Motor.Frames(2);
+		Assert.Equal("Main menu 4G", Application.loadedLevelName);
 	}
 }

@@ -189,6 +189,23 @@ public class ModosTests : Partida
 	}
 
 	[Fact]
+	public void TheSeasonSelectStartsOnClasicoKeepsLockedSeasonsAndOpensSeptiembreByItsRule()
+	{
+		Cargar("SelectedMode 4G");
+		Assert.True(Motor.UltimoGUI.First(d => d.estilo == "startButton").habilitado);
+		Tocar(GameObject.Find("SelectedMode/0"));
+		Tocar(GameObject.Find("SelectedMode/1"));
+		Assert.False(Motor.UltimoGUI.First(d => d.estilo == "startButton").habilitado);
+
+		PlayerPrefs.SetInt("UnlokedCarrerLevel", 24);
+		Cargar("SelectedMode 4G");
+		Tocar(GameObject.Find("SelectedMode/1"));
+		Pulsar("startButton");
+		Motor.Esperar(1);
+		Assert.Equal("SelectedLevelCareerSeptiembre 4G", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void UnlockAllGoesToGraciasUnpaidAndTheSeasonSelectUnlocksOnlyWithAPurchase()
 	{
 		Cargar("SelectedMode 4G");

@@ -17,7 +17,8 @@ namespace UnityEngine
 		public static SystemLanguage Idioma = Environment.GetEnvironmentVariable("JUEGO_IDIOMA") == "Spanish" ? SystemLanguage.Spanish : SystemLanguage.English;
 		public static string CarpetaResources = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static float PasoFijo = 1f / 30f;
-		public static int Ancho = 800, Alto = 480;
+		static readonly string[] pantalla = (Environment.GetEnvironmentVariable("JUEGO_PANTALLA") ?? "800x480").Split('x');
+		public static int Ancho = int.Parse(pantalla[0]), Alto = int.Parse(pantalla[1]);
 		// hooks filled by the start program
 		public static Action<string> ConstruirEscena;
 		public static Func<string, Type, Object> CargarRecurso;
