@@ -44,7 +44,7 @@ static partial class Escenarios
 		d["newTacoPlaceWarning"] = AppCercanas;
 		d["newTacoPlace"] = AppNuevaTaqueria;
 		d["userProfileView"] = () => AppEscena<Perfil>();
-		d["userInfoEdit"] = () => AppEscena<EditarPerfil>(typeof(CargarFoto));
+		d["userInfoEdit"] = () => { EditarPerfil e = AppEscena<EditarPerfil>(typeof(CargarFoto)); AppAlCambiar(e.cambiarPassword, e, "BotonCambiarPassword"); };
 		Func<string, Type, UnityEngine.Object> otro = Motor.CargarRecurso;
 		Motor.CargarRecurso = (ruta, tipo) => ruta == "UsuarioMap" ? AppMarcador() : otro != null ? otro(ruta, tipo) : null;
 	}
@@ -108,6 +108,9 @@ static partial class Escenarios
 		return go;
 	}
 
+	// the handler the scene wires to a toggle, which runs whenever its value changes
+	static void AppAlCambiar(Toggle t, Component c, string metodo) { t.onValueChanged.AgregarPersistente(c, metodo); }
+
 	static Sprite AppSprite(string nombre) { return Sprite.Create(new Texture2D(1, 1) { name = nombre }, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f)); }
 
 	static void AppCamara() { new GameObject("Main Camera").AddComponent(typeof(Camera)).tag = "MainCamera"; }
@@ -131,7 +134,7 @@ static partial class Escenarios
 	{
 		AdministradorFiltroTacos f = (AdministradorFiltroTacos)raiz.AddComponent(typeof(AdministradorFiltroTacos));
 		f.parent = AppContenedor(AppHijo(raiz, "panelFiltroTacos"), "tacos");
-		f.prefabTaco = AppPrefab(ref appTaco, "Taco", p => { ((FiltroTacos)p.AddComponent(typeof(FiltroTacos))).main = p; AppArmar(p); });
+		f.prefabTaco = AppPrefab(ref appTaco, "Taco", p => { FiltroTacos ft = (FiltroTacos)p.AddComponent(typeof(FiltroTacos)); ft.main = p; AppArmar(p); AppAlCambiar(ft.toggle, ft, "CambiarEstado"); });
 		GameObject lugares = AppHijo(raiz, "panelFiltroPlace");
 		f.carro = (Toggle)AppComp(AppHijo(lugares, "carro"), typeof(Toggle));
 		f.restaurant = (Toggle)AppComp(AppHijo(lugares, "restaurant"), typeof(Toggle));
@@ -144,6 +147,9 @@ static partial class Escenarios
 			m.parentMiniFiltro = AppContenedor(raiz, "minis");
 			m.prefabMiniFiltro = AppPrefab(ref appMini, "MiniFiltro", p => { ((MiniFiltro)p.AddComponent(typeof(MiniFiltro))).main = p; AppArmar(p); });
 		}
+		AppAlCambiar(f.carro, f, "ToggleCarro");
+		AppAlCambiar(f.restaurant, f, "ToggleRestaurant");
+		AppAlCambiar(f.todos, f, "ToggleTodos");
 		return f;
 	}
 
@@ -189,6 +195,10 @@ static partial class Escenarios
 		pl.prefabTaqueria = AppFila();
 		pl.prefabNoTaqueria = AppPrefabDe<LlenarNoTaqueria>(ref appNoFila, "NoTaqueria");
 		AppArmar(raiz);
+		AppAlCambiar(pl.best, pl, "TogleBest");
+		AppAlCambiar(pl.near, pl, "TogleNear");
+		AppAlCambiar(pl.latest, pl, "TogleLatest");
+		AppAlCambiar(pl.comments, pl, "TogleComments");
 	}
 
 	static void AppFoto()
