@@ -76,11 +76,17 @@ namespace UnityEngine
 	{
 		bool reproduciendo;
 		public WebCamTexture(string deviceName) { name = deviceName; ancho = 640; alto = 480; }
-		public static WebCamDevice[] devices { get { return new[] { new WebCamDevice { name = "Camara" } }; } }
+		// a phone's back and front cameras
+		public static WebCamDevice[] devices { get { return new[] { new WebCamDevice { name = "Camera 0" }, new WebCamDevice { name = "Camera 1" } }; } }
 		public bool isPlaying { get { return reproduciendo; } }
 		public void Play() { reproduciendo = true; }
 		public void Stop() { reproduciendo = false; }
-		public Color32[] GetPixels32() { return Enumerable.Repeat(new Color32(255, 255, 255, 255), ancho * alto).ToArray(); }
+		// a frame white but for its left half, red from the back camera and blue from the front one
+		public Color32[] GetPixels32()
+		{
+			Color32 color = name == "Camera 0" ? new Color32(255, 0, 0, 255) : new Color32(0, 0, 255, 255);
+			return Enumerable.Range(0, ancho * alto).Select(i => i % ancho < ancho / 2 ? color : new Color32(255, 255, 255, 255)).ToArray();
+		}
 	}
 
 	public sealed class Sprite : Object
