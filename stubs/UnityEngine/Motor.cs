@@ -15,6 +15,7 @@ namespace UnityEngine
 		// settings
 		public static string CarpetaPrefs = Environment.GetEnvironmentVariable("JUEGO_PREFS") ?? "./prefs";
 		public static SystemLanguage Idioma = Environment.GetEnvironmentVariable("JUEGO_IDIOMA") == "Spanish" ? SystemLanguage.Spanish : SystemLanguage.English;
+		public static NetworkReachability Red = Environment.GetEnvironmentVariable("JUEGO_RED") == "NotReachable" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string CarpetaResources = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static float PasoFijo = 1f / 30f;
 		public static int Ancho = 800, Alto = 480;

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public enum SystemLanguage { English = 10, Spanish = 34 }
 	public enum RuntimePlatform { Android = 11 }
-	public enum NetworkReachability { ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 	public enum ScreenOrientation { Portrait = 1, LandscapeRight = 4 }
 	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public enum KeyCode { None = 0, Escape = 27 }
@@ -21,7 +21,7 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return Motor.nivelCargado; } }
 		public static void Quit() { if (Motor.Salir != null) Motor.Salir(); }
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+		public static NetworkReachability internetReachability { get { return Motor.Red; } }
 		public static bool isEditor { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get { return Motor.Idioma; } }
