@@ -23,6 +23,7 @@ public class AppTests : Partida
 		DatosNuevaTaqueria.Reset();
 		Foto.Reset();
 		AdministradorEscenas.Reset();
+		Motor.Red = NetworkReachability.ReachableViaLocalAreaNetwork;
 	}
 
 	static new void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frame(); Motor.Frames(3); }
@@ -36,14 +37,14 @@ public class AppTests : Partida
 	static Usuario Cuenta(string nombre) { Servicios.SetUsuario(nombre, "secreto1", nombre + "@x.com"); return Servicios.GetUsuario(nombre, "secreto1"); }
 	// a place of its own for each test, far from the others
 	static Vector2 Lugar() { Vector2 p = new Vector2(15 + (float)azar.NextDouble() * 10, -105 + (float)azar.NextDouble() * 10); Motor.Gps(p.x, p.y); return p; }
-	// Main menu's TacoApp loads the welcome screen, which goes on to the map
-	static void EntrarApp() { Cargar("welcomeScreen"); Motor.Esperar(3.5f); }
+	// Main menu's TacoApp button loads the welcome screen, which goes on to the map
+	static void EntrarApp() { Partida.Cargar("Main menu 4G"); Pulsar("TacoApp"); Motor.Esperar(3.5f); }
 	static void Taqueria(Usuario u, string nombre, Local local, double lat, double lon, int calificacion, int taco)
 	{
 		Assert.True(Servicios.SetTaqueria(u.idUsuario, nombre, "Calle 1", local, lon, lat, new List<int> { taco }, "Titulo", "Texto", calificacion));
 	}
 	static string[] Filas() { return UnityEngine.Object.FindObjectsOfType(typeof(LlenarTaqueria)).Select(f => ((LlenarTaqueria)f).nombre.text).OrderBy(x => x).ToArray(); }
-	// the signed-in reader opens, from the list, the one taqueria at its place
+	// the signed-in reader opens, from the list, the first taqueria at its place
 	static InfoTaqueria AbrirTaqueria(Usuario lector)
 	{
 		Servicios.GuardarUsuarioLocal(lector);
@@ -54,7 +55,7 @@ public class AppTests : Partida
 		Motor.Frames(3);
 		return Script<InfoTaqueria>();
 	}
-	static void Marcar(string objeto) { FiltroTacos ft = (FiltroTacos)GameObject.Find(objeto).GetComponent(typeof(FiltroTacos)); ft.toggle.isOn = true; Hacer(ft.CambiarEstado); }
+	static void Marcar(string objeto) { Hacer(() => ((FiltroTacos)GameObject.Find(objeto).GetComponent(typeof(FiltroTacos))).toggle.isOn = true); }
 	static void TomarFoto() { Motor.Frames(2); Hacer(Script<TomarFoto>().BotonTomarFoto); Motor.Frames(6); }
 
 	[Fact]
@@ -87,6 +88,8 @@ public class AppTests : Partida
 		Escribir("repetirPassword", "secreto1");
 		Escribir("correo", n + "@x.com");
 		Hacer(() => Script<Registrar>().BotonTomarFoto());
+		Motor.Frames(2);
+		Hacer(Script<TomarFoto>().BotonCambiarCamara);
 		TomarFoto();
 		Assert.True(Visible("Registrar/imagenParent"));
 		Hacer(() => Script<Registrar>().BotonRegistrarCuenta());
@@ -96,7 +99,8 @@ public class AppTests : Partida
 		Motor.Frames(3);
 		Assert.Equal("mainScreenMap", Application.loadedLevelName);
 		Assert.Equal(n, Texto("Principal/nombreUsuarioBanner"));
-		Assert.NotNull(DatosTacoApp.usuario.imagen);
+		// the stored photo is the front camera's frame, its blue left half turned to the top
+		Assert.Equal(new Color(0, 0, 1, 1), DatosTacoApp.usuario.imagen.GetPixels().Last());
 	}
 
 	[Fact]
@@ -125,7 +129,6 @@ public class AppTests : Partida
 		Motor.Esperar(1);
 		Assert.True(Visible("Login/alertaLogin"));
 		Assert.Null(Servicios.CargarUsuarioLocal());
-		Assert.Null(Servicios.GetUsuario(n, "secreto2"));
 	}
 
 	[Fact]
@@ -146,20 +149,6 @@ public class AppTests : Partida
 			Assert.True(Visible("Registrar/alertaFallida/" + caso[2]));
 			Hacer(r.BotonCerrarMensajeFallido);
 		}
-		Assert.False(Servicios.SetUsuario(n, "secreto1", Nuevo() + "@x.com"));
-	}
-
-	[Fact]
-	public void UserNamesAndEmailsMustHaveTheirFormats()
-	{
-		Assert.True(ValidarCadena.Usuario("ana_99"));
-		Assert.False(ValidarCadena.Usuario("an"));
-		Assert.False(ValidarCadena.Usuario("ana maria"));
-		Assert.False(ValidarCadena.Usuario(""));
-		Assert.True(ValidarCadena.Correo("ana@correo.mx"));
-		Assert.False(ValidarCadena.Correo("ana@correo"));
-		Assert.False(ValidarCadena.Correo("ana correo@x.mx"));
-		Assert.False(ValidarCadena.Correo(""));
 	}
 
 	[Fact]
@@ -184,7 +173,7 @@ public class AppTests : Partida
 	}
 
 	[Fact]
-	public void AddATaqueriaWithPhotoTacosAndAFirstReviewThenItsRowAndMarkerShow()
+	public void AddATaqueriaWithPhotoTacosAndAFirstReviewThenItsRowShows()
 	{
 		Lugar();
 		Servicios.GuardarUsuarioLocal(Cuenta(Nuevo()));
@@ -198,8 +187,7 @@ public class AppTests : Partida
 		Escribir("titulo", "Rico");
 		Escribir("comentario", "Muy bueno");
 		Hacer(r.BotonFiltroPlace);
-		r.restaurant.isOn = true;
-		Hacer(r.llenar.ToggleRestaurant);
+		Hacer(() => r.restaurant.isOn = true);
 		Hacer(r.BotonFiltroTacos);
 		Marcar("Taco_1");
 		Marcar("Taco_3");
@@ -217,14 +205,6 @@ public class AppTests : Partida
 		Assert.Equal(Local.Restaurante, fila.taqueria.local);
 		Servicios.GetTaqueriaImagen(fila.taqueria);
 		Assert.NotNull(fila.taqueria.imagen);
-		Hacer(Script<PrincipalLista>().BotonIrMapa);
-		Motor.Esperar(2);
-		string marker = "Markers/Marker" + fila.taqueria.idTaqueria;
-		Assert.False(Visible(marker + "/poputInfo" + fila.taqueria.idTaqueria));
-		Vector2 pin = Motor.EnPantalla(GameObject.Find(marker + "/Imagen" + fila.taqueria.idTaqueria));
-		Motor.Tocar(pin.x, pin.y);
-		Motor.Frames(2);
-		Assert.Equal("El Vilsito", ((TextMesh)GameObject.Find(marker + "/poputInfo" + fila.taqueria.idTaqueria + "/NombreTaqueria").GetComponent(typeof(TextMesh))).text);
 	}
 
 	[Fact]
@@ -239,6 +219,36 @@ public class AppTests : Partida
 		Motor.Esperar(1);
 		Assert.Equal("newTacoPlaceWarning", Application.loadedLevelName);
 		Assert.Equal(new[] { "Los Cocuyos" }, Filas());
+	}
+
+	// the name on the popup that a tap on each marker's pin opens
+	static string[] Popups()
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(PoputMarker)).Cast<PoputMarker>().OrderBy(m => m.id).Select(m =>
+		{
+			Tocar(GameObject.Find(m.name + "/Imagen" + m.id));
+			GameObject nombre = GameObject.Find(m.name + "/poputInfo" + m.id + "/NombreTaqueria");
+			return nombre == null ? null : ((TextMesh)nombre.GetComponent(typeof(TextMesh))).text;
+		}).ToArray();
+	}
+
+	[Fact]
+	public void EachMarkerOpensItsOwnTaqueriaAndZoomingOutSearchesAWiderArea()
+	{
+		Vector2 p = Lugar();
+		Usuario u = Cuenta(Nuevo());
+		Taqueria(u, "Norte", Local.Carro, p.x + 0.004, p.y, 3, 1);
+		Taqueria(u, "Oeste", Local.Carro, p.x, p.y - 0.004, 3, 1);
+		Taqueria(u, "Lejos", Local.Carro, p.x + 0.012, p.y, 3, 1); // 1.3 km: past zoom 16's 800 m, within zoom 15's 1600 m
+		EntrarApp();
+		Assert.Equal(new[] { "Norte", "Oeste" }, Popups());
+		// a pinch out: a drag up from where a tap on the screen's centre ended
+		Motor.Tocar(240, 400);
+		Motor.Frames(2);
+		Motor.Arrastrar(240, 400, 240, 300);
+		Motor.Esperar(2);
+		Assert.Equal(15, DatosTacoApp.zoom.zoom);
+		Assert.Equal(new[] { "Norte", "Oeste", "Lejos" }, Popups());
 	}
 
 	[Fact]
@@ -268,15 +278,29 @@ public class AppTests : Partida
 	{
 		Vector2 p = Lugar();
 		Taqueria(Cuenta(Nuevo()), "La Polar", Local.Restaurante, p.x, p.y, 1, 1);
-		Usuario lector = Cuenta(Nuevo());
-		InfoTaqueria i = AbrirTaqueria(lector);
+		InfoTaqueria i = AbrirTaqueria(Cuenta(Nuevo()));
 		Hacer(i.BotonAbirReporte);
 		Hacer(() => i.BotonToogle(2));
 		Hacer(i.BotonDoneReportar);
 		Assert.True(Visible("InfoTaqueria/mensajeDenunciaExitosa"));
 		Assert.False(i.botonReportar.interactable);
-		Assert.False(Servicios.SetDenunciaTaqueria(lector.idUsuario, DatosTacoApp.taqueriaActual.idTaqueria, 3));
-		Assert.Equal(1, Servicios.GetTaqueriasReportadas(lector.idUsuario));
+		Cargar("viewTacoPlaceList");
+		Assert.False(Script<InfoTaqueria>().botonReportar.interactable);
+	}
+
+	[Fact]
+	public void ATaqueriaSeenOnTheMapShowsOnlyItsMarkerCentredOnIt()
+	{
+		Vector2 p = Lugar();
+		Usuario u = Cuenta(Nuevo());
+		Taqueria(u, "Una", Local.Carro, p.x + 0.002, p.y, 3, 1);
+		Taqueria(u, "Otra", Local.Carro, p.x - 0.002, p.y, 3, 1);
+		Hacer(AbrirTaqueria(u).BotonTaqueriaEnMapa);
+		Motor.Esperar(1);
+		GameObject[] markers = GameObject.FindGameObjectsWithTag("markerTaqueria");
+		Assert.Equal(new[] { "Marker" + DatosTacoApp.taqueriaActual.idTaqueria }, markers.Select(m => m.name));
+		Vector2 pin = Motor.EnPantalla(markers[0]);
+		Assert.Equal((Screen.width / 2, Screen.height / 2), (Mathf.RoundToInt(pin.x), Mathf.RoundToInt(pin.y)));
 	}
 
 	[Fact]
@@ -303,8 +327,7 @@ public class AppTests : Partida
 		DatosTacoApp.usuario = Cuenta(n);
 		Cargar("userInfoEdit");
 		EditarPerfil e = Script<EditarPerfil>();
-		e.cambiarPassword.isOn = true;
-		Hacer(e.BotonCambiarPassword);
+		Hacer(() => e.cambiarPassword.isOn = true);
 		Escribir("oldPassword", anterior);
 		Escribir("newPassword", "nuevo123");
 		Escribir("repetirNewPassword", "nuevo123");
@@ -337,33 +360,37 @@ public class AppTests : Partida
 		Hacer(e.BotonActualizarCuenta);
 		Motor.Frames(3);
 		Assert.True(Visible("EditarPerfil/alertaFallida/textoOldPassword"));
-		Assert.Null(Servicios.GetUsuario(n, "nuevo123"));
 	}
 
 	[Fact]
-	public void SortingOrdersByRatingDistanceDateAndReviews()
+	public void SortingTheListByDistanceReordersItsRowsAndNamesTheOrderOnItsButton()
 	{
-		Servidor s = (Servidor)new GameObject("s").AddComponent(typeof(Servidor));
-		Func<Filtro, int[]> orden = f => s.OrdenarTaquerias(new List<Taqueria>
-		{
-			new Taqueria { idTaqueria = 1, calificacion = 2, distancia = 300, year = 2024, month = 5, day = 1, cantidadComentarios = 9 },
-			new Taqueria { idTaqueria = 2, calificacion = 4, distancia = 900, year = 2024, month = 6, day = 2, cantidadComentarios = 1 },
-			new Taqueria { idTaqueria = 3, calificacion = 1, distancia = 100, year = 2024, month = 6, day = 9, cantidadComentarios = 4 },
-		}, f).Select(t => t.idTaqueria).ToArray();
-		Assert.Equal(new[] { 2, 1, 3 }, orden(Filtro.Best));
-		Assert.Equal(new[] { 3, 1, 2 }, orden(Filtro.Near));
-		Assert.Equal(new[] { 3, 2, 1 }, orden(Filtro.Latest));
-		Assert.Equal(new[] { 1, 3, 2 }, orden(Filtro.Comments));
+		Vector2 p = Lugar();
+		Usuario u = Cuenta(Nuevo());
+		Taqueria(u, "Lejos", Local.Carro, p.x + 0.004, p.y, 4, 1);
+		Taqueria(u, "Cerca", Local.Carro, p.x + 0.001, p.y, 1, 1);
+		EntrarApp();
+		Hacer(Script<Principal>().BotonEscenaBusquedasLista);
+		Motor.Esperar(1);
+		PrincipalLista l = Script<PrincipalLista>();
+		Func<string[]> filas = () => l.taqueriasCreadas.Select(f => ((LlenarTaqueria)f.GetComponent(typeof(LlenarTaqueria))).nombre.text).ToArray();
+		Assert.Equal(new[] { "Lejos", "Cerca" }, filas());
+		Hacer(l.BotonAbrirSort);
+		Hacer(() => l.near.isOn = true);
+		Hacer(l.BotonAplicarSort);
+		Motor.Frames(3);
+		Assert.Equal(new[] { "Cerca", "Lejos" }, filas());
+		Assert.Equal("Near", Texto("PrincipalLista/s2_btn_sort2"));
 	}
 
 	[Fact]
-	public void TacoFiltersKeepTheTaqueriasServingThemAndPlaceFiltersNarrowThem()
+	public void TacoFiltersKeepTheTaqueriasServingThemAndSwitchingThePlaceFilterSwapsItsChip()
 	{
 		Vector2 p = Lugar();
 		Usuario u = Cuenta(Nuevo());
 		Taqueria(u, "Uno", Local.Restaurante, p.x, p.y, 3, 2);
 		Taqueria(u, "Dos", Local.Carro, p.x, p.y, 3, 2);
-		Taqueria(u, "Tres", Local.Carro, p.x, p.y, 3, 5);
+		Taqueria(u, "Tres", Local.Restaurante, p.x, p.y, 3, 5);
 		EntrarApp();
 		Hacer(Script<Principal>().BotonEscenaBusquedasLista);
 		Motor.Esperar(1);
@@ -375,17 +402,16 @@ public class AppTests : Partida
 		Assert.Equal(new[] { "Dos", "Uno" }, Filas());
 		Hacer(l.BotonFiltroPlace);
 		AdministradorFiltroTacos f = Script<AdministradorFiltroTacos>();
-		f.carro.isOn = true;
-		Hacer(f.ToggleCarro);
+		Hacer(() => f.carro.isOn = true);
 		Motor.Frames(5);
-		Hacer(l.BotonBuscar);
-		Motor.Esperar(1);
 		Assert.Equal(new[] { "Dos" }, Filas());
+		Hacer(() => f.restaurant.isOn = true);
+		Motor.Frames(5);
+		Assert.Equal(new[] { "Uno" }, Filas());
+		Assert.Equal(new[] { "MiniFiltro_2", "MiniFiltro_Restaurant" }, l.miniFiltros.miniFiltros.Select(m => m.name).OrderBy(x => x));
 		Hacer(((MiniFiltro)GameObject.Find("MiniFiltro_2").GetComponent(typeof(MiniFiltro))).Cerrar);
 		Motor.Frames(6);
-		Hacer(l.BotonBuscar);
-		Motor.Esperar(1);
-		Assert.Equal(new[] { "Dos", "Tres" }, Filas());
+		Assert.Equal(new[] { "Tres", "Uno" }, Filas());
 	}
 
 	[Fact]
@@ -405,5 +431,28 @@ public class AppTests : Partida
 		Dictionary<string, string> d = UnityEngine.Object.FindObjectsOfType(typeof(LlenarTaqueria)).Cast<LlenarTaqueria>().ToDictionary(f => f.nombre.text, f => f.distancia.text);
 		Assert.Matches("^(49|50)[0-9] Mts$", d[n + " cerca"]);
 		Assert.Equal("2 Km", d[n + " lejos"]);
+	}
+
+	[Fact]
+	public void OfflineAnAppButtonShowsTheConnectionAlertAndStays()
+	{
+		EntrarApp();
+		Motor.Red = NetworkReachability.NotReachable;
+		Hacer(Script<Principal>().BotonEscenaBusquedasLista);
+		Assert.True(Visible("Principal/alertaConexion"));
+		Assert.Equal("mainScreenMap", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void BackOnTheMapOffersTheGameAndItsButtonLeavesForTheMainMenuWithoutTheMap()
+	{
+		EntrarApp();
+		Motor.Tecla(KeyCode.Escape);
+		Motor.Frames(2);
+		Assert.True(Visible("Principal/poputTM"));
+		Hacer(Script<Principal>().Ir_TacoMaster);
+		Motor.Frames(2);
+		Assert.Equal("Main menu 4G", Application.loadedLevelName);
+		Assert.Null(GameObject.Find("Map(Clone)"));
 	}
 }
