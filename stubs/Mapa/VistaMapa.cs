@@ -74,9 +74,11 @@ public class VistaMapa : MonoBehaviour
 
 	double Grados() { return 360.0 / (256 * System.Math.Pow(2, zoom)); }
 
-	// Each marker as many pixels from the screen's centre as its taqueria is from the map's
+	// Each marker as many pixels from the screen's centre as its taqueria is from the map's, on a
+	// screen that has a camera (the map stays on in the taqueria screen that has none)
 	void Colocar()
 	{
+		if (Camera.main == null) return;
 		foreach (Transform m in transform.Find("Markers").hijos)
 		{
 			Vector3 p = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2f + (float)((PlayerPrefs.GetFloat(m.gameObject.name + "Lon") - longitud) / Grados()),
