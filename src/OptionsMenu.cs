@@ -6,16 +6,12 @@ using UnityEngine;
 /// </summary>
 public class OptionsMenu : MonoBehaviour {
 
-	public GUISkin skin;
 	public Rect soundFXRect;
 	public Rect soundAmbientRect;
 	public Rect backRect;
 	public string nextScene = "Main menu 4G";
 
 	void OnGUI () {
-		if(skin != null){
-			GUI.skin = skin;
-		}
 		if(GUI.Button(soundFXRect, string.Empty, GUI.skin.GetStyle(GameSettings.IsSoundFX ? "soundFXOn" : "soundFXOff")))
 		{
 			GameSettings.IsSoundFX = !GameSettings.IsSoundFX;
