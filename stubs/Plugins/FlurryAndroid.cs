@@ -9,7 +9,7 @@ public static class FlurryAndroid
 	public static void logEvent(string eventName, Dictionary<string, string> parameters)
 	{
 		foreach (KeyValuePair<string, string> p in parameters) eventName += " " + p.Key + "=" + p.Value;
-		Debug.Log("Event " + eventName);
+		logEvent(eventName, false);
 	}
 	public static void endTimedEvent(string eventName) { }
 	public static void removeAd(string adSpace) { }
