@@ -503,6 +503,7 @@ public class RegistrarTaqueria : Servidor {
 		// tells the previous scene that a stand was added.
 		if(alertaExitosa.activeInHierarchy) {
 			alertaExitosa.SetActive(false);
+			DatosNuevaTaqueria.Reset();
 			DatosNuevaTaqueria.nuevaTaqueria = true;
 			Foto.Reset();
 			AdministradorEscenas.GetEscena();

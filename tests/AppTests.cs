@@ -205,6 +205,15 @@ public class AppTests : Partida
 		Assert.Equal(Local.Restaurante, fila.taqueria.local);
 		Servicios.GetTaqueriaImagen(fila.taqueria);
 		Assert.NotNull(fila.taqueria.imagen);
+		// the draft is gone: no place filter, and the list still fills after the map and back
+		PrincipalLista l = Script<PrincipalLista>();
+		Assert.True(Script<AdministradorFiltroTacos>().todos.isOn);
+		Assert.Empty(l.miniFiltros.miniFiltros);
+		Hacer(l.BotonIrMapa);
+		Motor.Esperar(2);
+		Hacer(Script<Principal>().BotonEscenaBusquedasLista);
+		Motor.Esperar(1);
+		Assert.Equal(new[] { "El Vilsito" }, Filas());
 	}
 
 	[Fact]
