@@ -65,7 +65,7 @@ public class BotonNuevaTaqueria : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
 
-        Rect rect = new Rect(115f, 150f, Screen.width, Screen.height);
+        Rect rect = new Rect(115f, 150f, Screen.width / 2, Screen.height / 2);
         sourceTex = new Texture2D(Screen.width / 2, Screen.height / 2, TextureFormat.ARGB32, false);
         sourceTex.ReadPixels(rect, 0, 0);
         sourceTex.Apply();

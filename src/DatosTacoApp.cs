@@ -156,8 +156,8 @@ public static class DatosTacoApp
                 // A bad coordinate throws in Parse and is skipped, keeping the old distance.
                 try
                 {
-                    double longitud2 = double.Parse(t.longitud);
-                    double latitud2 = double.Parse(t.latitud);
+                    double longitud2 = double.Parse(t.longitud, System.Globalization.CultureInfo.InvariantCulture);
+                    double latitud2 = double.Parse(t.latitud, System.Globalization.CultureInfo.InvariantCulture);
 
                     double longitud = longitud2 - Input.location.lastData.longitude;
                     double acosValue = Math.Sin(latitud2 * M_PI) * Math.Sin(Input.location.lastData.latitude * M_PI) 

@@ -190,9 +190,12 @@ public class EditarPerfil : Servidor
 					//Si hay una foto de perfil nueva se actualiza en el servidor
 					if (Foto.bytes != null) {
 						if (Foto.bytes.Length != 0) {
-							Servicios.UpdateUsuario (DatosTacoApp.usuario.idUsuario, DatosTacoApp.usuario.password, DatosTacoApp.usuario.correo);
-							alertaExitosa.SetActive (true);
-							DatosTacoApp.usuario = Servicios.GetUsuario (DatosTacoApp.usuario.nombre, DatosTacoApp.usuario.password);
+							if (Servicios.UpdateUsuario (DatosTacoApp.usuario.idUsuario, DatosTacoApp.usuario.password, DatosTacoApp.usuario.correo)) {
+								alertaExitosa.SetActive (true);
+								DatosTacoApp.usuario = Servicios.GetUsuario (DatosTacoApp.usuario.nombre, DatosTacoApp.usuario.password);
+							} else {
+								alertaFallida.SetActive (true);
+							}
 						}
 					}
 				}

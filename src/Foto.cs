@@ -21,7 +21,10 @@ public static class Foto {
 	}
 
 	static public void SetString(string str){
-		bytes = System.Convert.FromBase64String (str);
+		if(!str.Contains("-")) {
+			bytes = System.Convert.FromBase64String (str);
+			return;
+		}
 
 		string[] s = str.Split(new string[] { "-" }, System.StringSplitOptions.None);
 		

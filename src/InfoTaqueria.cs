@@ -307,6 +307,7 @@ public class InfoTaqueria : Servidor {
 				tituloReview.text = string.Empty;
 				textoReview.text = string.Empty;
 				calificacion = 0;
+				estadoPunto = false;
 	                        chileReview.enabled = false;
 				SendMessage ("ActualizarMensajeCalificacion", calificacion);
 				punto1Review.sprite = logoCalificacionNada;
@@ -323,6 +324,8 @@ public class InfoTaqueria : Servidor {
 		// survives after a failed send.
 		if (popUpReview.activeInHierarchy == true && mensajeReviewFallido.activeInHierarchy == false) {
 			calificacion = 0;
+			estadoReviewNoRate = false;
+			estadoPunto = false;
 			chileReview.enabled = false;
 			punto1Review.sprite = logoCalificacionNada;
 					punto2Review.sprite = logoCalificacionNada;

@@ -46,6 +46,7 @@ public class LlenarMarkersMapa : MonoBehaviour {
 	public void CargarMarcadores() {
 		// Old markers are destroyed and every list replaced, since entries from the last search
 		// would refer to removed objects.
+		StopAllCoroutines();
 		foreach (GameObject g in markers) {
 			Destroy(g);
 		}
@@ -68,7 +69,7 @@ public class LlenarMarkersMapa : MonoBehaviour {
 	IEnumerator CrearMarcador(Taqueria taqueria){
 		
 		// Each marker is created after a short delay, so markers keep appearing after
-		// CargarMarcadores returns and a rebuild meanwhile can leave extras.
+		// CargarMarcadores returns; a rebuild meanwhile stops the ones still waiting.
 		yield return new WaitForSeconds(0.1f);
 		
 		GameObject myMarker = Instantiate (Resources.Load ("UsuarioMap"), transform.position, Quaternion.identity) as GameObject;
@@ -76,8 +77,8 @@ public class LlenarMarkersMapa : MonoBehaviour {
 		myMarker.transform.parent = GameObject.Find ("Markers").transform;
 		// The coordinates are stored under the marker's name, so marker names must stay unique per
 		// idTaqueria; float.Parse throws on a malformed string.
-		PlayerPrefs.SetFloat(myMarker.name+"Lat", float.Parse (taqueria.latitud));
-		PlayerPrefs.SetFloat(myMarker.name+"Lon", float.Parse (taqueria.longitud));
+		PlayerPrefs.SetFloat(myMarker.name+"Lat", float.Parse (taqueria.latitud, System.Globalization.CultureInfo.InvariantCulture));
+		PlayerPrefs.SetFloat(myMarker.name+"Lon", float.Parse (taqueria.longitud, System.Globalization.CultureInfo.InvariantCulture));
 		
 		// The child objects are renamed with the id so the Find calls below reach this marker's
 		// parts and not those of another marker.

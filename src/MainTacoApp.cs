@@ -48,8 +48,10 @@ public class MainTacoApp : Servidor {
 			// The map survives scene loads, so it has to be destroyed here explicitly. All static
 			// data is reset before returning to the menu, and landscape rotation is allowed again
 			// for it.
-			DatosTacoApp.mapa.SetActive(true);
-			Destroy(DatosTacoApp.mapa);
+			if (DatosTacoApp.mapa != null) {
+				DatosTacoApp.mapa.SetActive(true);
+				Destroy(DatosTacoApp.mapa);
+			}
 			DatosNuevaCuenta.Reset();
 			DatosNuevaTaqueria.Reset();
 			DatosTacoApp.ResetAll();

@@ -387,11 +387,11 @@ public class Principal : Servidor
                     // lat only when it is negative; anything else stays 0. For example, "5.2,-3"
                     // sends 5.2 and -3, "-5,3" sends 0 and 0, and "5.2,x" sends lon 5.2 with lat 0
                     // because the parse error is swallowed. The text search runs in every case.
-                    if(float.Parse(gps[0]) > 0)
-                        lon = float.Parse(gps[0]);
+                    if(float.Parse(gps[0], System.Globalization.CultureInfo.InvariantCulture) > 0)
+                        lon = float.Parse(gps[0], System.Globalization.CultureInfo.InvariantCulture);
 
-                    if (float.Parse(gps[1]) < 0)
-                        lat = float.Parse(gps[1]);
+                    if (float.Parse(gps[1], System.Globalization.CultureInfo.InvariantCulture) < 0)
+                        lat = float.Parse(gps[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {

@@ -134,6 +134,7 @@ public class PrincipalLista : Servidor
             if(DatosNuevaTaqueria.nuevaTaqueria)
             {
                 DatosNuevaTaqueria.Reset();
+                botonBusqueda = true;
                 if (DatosTacoApp.zoom.longitud != 0 && DatosTacoApp.zoom.latitud != 0)
                     StartCoroutine(TaqueriasNear(DatosTacoApp.zoom.longitud, DatosTacoApp.zoom.latitud, DatosTacoApp.zoom.zoom));
                 else
@@ -170,11 +171,11 @@ public class PrincipalLista : Servidor
                 {
                     // Same rule as the map screen: lon is kept only when positive, lat only when
                     // negative, and parse errors leave both at 0.
-                    if (float.Parse(gps[0]) > 0)
-                        lon = float.Parse(gps[0]);
+                    if (float.Parse(gps[0], System.Globalization.CultureInfo.InvariantCulture) > 0)
+                        lon = float.Parse(gps[0], System.Globalization.CultureInfo.InvariantCulture);
 
-                    if (float.Parse(gps[1]) < 0)
-                        lat = float.Parse(gps[1]);
+                    if (float.Parse(gps[1], System.Globalization.CultureInfo.InvariantCulture) < 0)
+                        lat = float.Parse(gps[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (System.Exception)
                 {

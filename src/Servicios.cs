@@ -136,6 +136,7 @@ public static class Servicios {
 		form = Formulario();
 		form.AddField("Username", u.nombre);
 		form.AddField("idUsuario", u.idUsuario);
+		form.AddField("Password", password);
 		form.AddField("Key", "PASSWORD_KEY_PLACEHOLDER");
 		u.password = Consultar("ObtenerPassword.php", form);
 		u.estadoPassword = true;

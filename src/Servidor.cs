@@ -122,6 +122,8 @@ public class Servidor : MonoBehaviour {
 		} 
 		if(!myEstado) {
 			StartCoroutine(EstadoDescargaTaqueria(t));
+		} else {
+			estadoBusquedaTaqueria = true;
 		}
 	}
 
@@ -451,6 +453,7 @@ public class Servidor : MonoBehaviour {
 				t.estadoNombre = true;
 			}
 		} else {
+			yield return new WaitForSeconds(1f);
 			StartCoroutine(TaqueriaNombre(t));
 		}
 	}
@@ -471,6 +474,7 @@ public class Servidor : MonoBehaviour {
 				t.estadoDireccion = true;
 			}
 		} else {
+			yield return new WaitForSeconds(1f);
 			StartCoroutine(TaqueriaDireccion(t));
 		}
 	}
@@ -562,7 +566,8 @@ public class Servidor : MonoBehaviour {
 			for (int tt = t+1; tt <= taquerias.Count-1; tt++) {
 				if (taquerias[t].idTaqueria == taquerias[tt].idTaqueria) {
 					taquerias.RemoveAt(tt);
-					break;
+					tt--;
+					continue;
 				}
 
 				switch (filtro) {
@@ -790,6 +795,7 @@ public class Servidor : MonoBehaviour {
 	public IEnumerator Usuario (string username, string password) {
 		
 		usuario = new Usuario();
+		usuario.password = password;
 		
 		//Crear Conexion
 		string url = "ObtenerUsuario.php";
@@ -875,6 +881,7 @@ public class Servidor : MonoBehaviour {
 			form.AddField(nombreClave, clave);
 			form.AddField("Username", u.nombre);
 			form.AddField("idUsuario", u.idUsuario);
+			form.AddField("Password", u.password);
 			form.AddField("Key", "PASSWORD_KEY_PLACEHOLDER");
 			WWW w = new WWW(urlServer + url, form);
 			yield return w;
@@ -935,6 +942,8 @@ public class Servidor : MonoBehaviour {
 			} else {
 				comparacionUsuario = false;
 			}
+		} else {
+			comparacionUsuario = false;
 		}
 		estadoComparacionUsuario = true;
 	}
@@ -953,6 +962,8 @@ public class Servidor : MonoBehaviour {
 			} else {
 				comparacionCorreo = false;
 			}
+		} else {
+			comparacionCorreo = false;
 		}
 		estadoComparacionCorreo = true;
 	}
@@ -984,10 +995,11 @@ public class Servidor : MonoBehaviour {
 				if(touch.phase == TouchPhase.Began) {
 					if(Physics.Raycast(touchPosition, out hitCollision, 200)) {
 						hitNamePress = hitCollision.transform.name;
+						Press(hitCollision.transform.name,hitCollision);
 					}
 				} else if(touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved) {
 					if(Physics.Raycast(touchPosition, out hitCollision, 200)) {
-						Press(hitCollision.transform.name,hitCollision);
+						Move(hitCollision.transform.name,hitCollision);
 					}
 				} else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
 					if(Physics.Raycast(touchPosition, out hitCollision, 200)) {

@@ -2,6 +2,7 @@
 // loopback port with a temporary data folder (JUEGO_SERVIDOR points at it), then the rules they rest on.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -57,6 +58,13 @@ public class AppTests : Partida
 	}
 	static void Marcar(string objeto) { Hacer(() => ((FiltroTacos)GameObject.Find(objeto).GetComponent(typeof(FiltroTacos))).toggle.isOn = true); }
 	static void TomarFoto() { Motor.Frames(2); Hacer(Script<TomarFoto>().BotonTomarFoto); Motor.Frames(6); }
+	// on a device whose language writes decimals with a comma, as the server's coordinates never are
+	static void EnEspanol(Action prueba)
+	{
+		CultureInfo antes = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+		try { prueba(); } finally { CultureInfo.CurrentCulture = antes; }
+	}
 
 	[Fact]
 	public void SignInFromTheMapBannerKeepsSavesAndShowsTheUser()
@@ -266,9 +274,16 @@ public class AppTests : Partida
 		Vector2 p = Lugar();
 		Taqueria(Cuenta(Nuevo()), "El Torito", Local.Restaurante, p.x, p.y, 4, 1);
 		InfoTaqueria i = AbrirTaqueria(Cuenta(Nuevo()));
+		// a rating picked and then closed with the pop-up is gone: done asks for one
+		Hacer(i.BotonAbrirReview);
+		Hacer(i.BotonRadio2);
+		Hacer(i.BotonCerrarReview);
 		Hacer(i.BotonAbrirReview);
 		Escribir("tituloReview", "Normal");
 		Escribir("textoReview", "Ni bueno ni malo");
+		Hacer(i.BotonDoneReview);
+		Assert.True(Visible("InfoTaqueria/mensajeReviewNoRate"));
+		Hacer(i.BotonCerrarReviewNoRate);
 		Hacer(i.BotonRadio2);
 		Hacer(i.BotonDoneReview);
 		Motor.Frames(3);
@@ -300,16 +315,19 @@ public class AppTests : Partida
 	[Fact]
 	public void ATaqueriaSeenOnTheMapShowsOnlyItsMarkerCentredOnIt()
 	{
-		Vector2 p = Lugar();
-		Usuario u = Cuenta(Nuevo());
-		Taqueria(u, "Una", Local.Carro, p.x + 0.002, p.y, 3, 1);
-		Taqueria(u, "Otra", Local.Carro, p.x - 0.002, p.y, 3, 1);
-		Hacer(AbrirTaqueria(u).BotonTaqueriaEnMapa);
-		Motor.Esperar(1);
-		GameObject[] markers = GameObject.FindGameObjectsWithTag("markerTaqueria");
-		Assert.Equal(new[] { "Marker" + DatosTacoApp.taqueriaActual.idTaqueria }, markers.Select(m => m.name));
-		Vector2 pin = Motor.EnPantalla(markers[0]);
-		Assert.Equal((Screen.width / 2, Screen.height / 2), (Mathf.RoundToInt(pin.x), Mathf.RoundToInt(pin.y)));
+		EnEspanol(() =>
+		{
+			Vector2 p = Lugar();
+			Usuario u = Cuenta(Nuevo());
+			Taqueria(u, "Una", Local.Carro, p.x + 0.002, p.y, 3, 1);
+			Taqueria(u, "Otra", Local.Carro, p.x - 0.002, p.y, 3, 1);
+			Hacer(AbrirTaqueria(u).BotonTaqueriaEnMapa);
+			Motor.Esperar(1);
+			GameObject[] markers = GameObject.FindGameObjectsWithTag("markerTaqueria");
+			Assert.Equal(new[] { "Marker" + DatosTacoApp.taqueriaActual.idTaqueria }, markers.Select(m => m.name));
+			Vector2 pin = Motor.EnPantalla(markers[0]);
+			Assert.Equal((Screen.width / 2, Screen.height / 2), (Mathf.RoundToInt(pin.x), Mathf.RoundToInt(pin.y)));
+		});
 	}
 
 	[Fact]
@@ -359,6 +377,19 @@ public class AppTests : Partida
 		Assert.Equal(n + "@nuevo.mx", u.correo);
 		Assert.NotNull(u.imagen);
 		Assert.Equal("nuevo123", Servicios.CargarUsuarioLocal().password);
+	}
+
+	[Fact]
+	public void ANewPhotoAloneThatTheServerDoesNotSaveShowsTheFailure()
+	{
+		DatosTacoApp.usuario = Cuenta(Nuevo());
+		Cargar("userInfoEdit");
+		Hacer(Script<EditarPerfil>().BotonTomarFoto);
+		TomarFoto();
+		ServidorWeb.Sitio.Detener();
+		try { Hacer(Script<EditarPerfil>().BotonActualizarCuenta); }
+		finally { ServidorWeb.Sitio.Iniciar(ServidorDePruebas.puerto, ServidorDePruebas.datos); }
+		Assert.True(Visible("EditarPerfil/alertaFallida") && !Visible("EditarPerfil/alertaExitosa"));
 	}
 
 	[Fact]
@@ -426,20 +457,23 @@ public class AppTests : Partida
 	[Fact]
 	public void ASearchByNameFindsFarTaqueriasAndShowsMetresUnderAKilometreThenKilometres()
 	{
-		Vector2 p = Lugar();
-		string n = Nuevo();
-		Usuario u = Cuenta(n);
-		Taqueria(u, n + " cerca", Local.Carro, p.x + 0.0045, p.y, 3, 1);
-		Taqueria(u, n + " lejos", Local.Carro, p.x + 0.0225, p.y, 3, 1);
-		EntrarApp();
-		Hacer(Script<Principal>().BotonEscenaBusquedasLista);
-		Motor.Esperar(1);
-		Escribir("textoBusqueda", n);
-		Hacer(Script<PrincipalLista>().BotonBuscar);
-		Motor.Esperar(2);
-		Dictionary<string, string> d = UnityEngine.Object.FindObjectsOfType(typeof(LlenarTaqueria)).Cast<LlenarTaqueria>().ToDictionary(f => f.nombre.text, f => f.distancia.text);
-		Assert.Matches("^(49|50)[0-9] Mts$", d[n + " cerca"]);
-		Assert.Equal("2 Km", d[n + " lejos"]);
+		EnEspanol(() =>
+		{
+			Vector2 p = Lugar();
+			string n = Nuevo();
+			Usuario u = Cuenta(n);
+			Taqueria(u, n + " cerca", Local.Carro, p.x + 0.0045, p.y, 3, 1);
+			Taqueria(u, n + " lejos", Local.Carro, p.x + 0.0225, p.y, 3, 1);
+			EntrarApp();
+			Hacer(Script<Principal>().BotonEscenaBusquedasLista);
+			Motor.Esperar(1);
+			Escribir("textoBusqueda", n);
+			Hacer(Script<PrincipalLista>().BotonBuscar);
+			Motor.Esperar(2);
+			Dictionary<string, string> d = UnityEngine.Object.FindObjectsOfType(typeof(LlenarTaqueria)).Cast<LlenarTaqueria>().ToDictionary(f => f.nombre.text, f => f.distancia.text);
+			Assert.Matches("^(49|50)[0-9] Mts$", d[n + " cerca"]);
+			Assert.Equal("2 Km", d[n + " lejos"]);
+		});
 	}
 
 	[Fact]
@@ -450,6 +484,19 @@ public class AppTests : Partida
 		Hacer(Script<Principal>().BotonEscenaBusquedasLista);
 		Assert.True(Visible("Principal/alertaConexion"));
 		Assert.Equal("mainScreenMap", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void BackOnTheWelcomeScreenOfflineReturnsToTheMainMenuInLandscape()
+	{
+		Motor.Red = NetworkReachability.NotReachable;
+		Partida.Cargar("Main menu 4G");
+		Pulsar("TacoApp");
+		Motor.Esperar(1.5f);
+		Motor.Tecla(KeyCode.Escape);
+		Motor.Frames(2);
+		Assert.Equal("Main menu 4G", Application.loadedLevelName);
+		Assert.True(Screen.autorotateToLandscapeLeft && !Screen.autorotateToPortrait);
 	}
 
 	[Fact]

@@ -2,16 +2,20 @@
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 // One web server replacement for the whole run on a free loopback port, started before any script
-// reads the server address, so no test reaches the fixed address in the code.
+// reads the server address, so no test reaches the fixed address in the code; a test that stops it
+// starts it again on the same port and data.
 static class ServidorDePruebas
 {
+	internal static int puerto;
+	internal static string datos;
+
 	[System.Runtime.CompilerServices.ModuleInitializer]
 	internal static void Iniciar()
 	{
-		string datos = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "datos-" + System.Guid.NewGuid().ToString("N"));
+		datos = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "datos-" + System.Guid.NewGuid().ToString("N"));
 		var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
 		l.Start();
-		int puerto = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		puerto = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
 		ServidorWeb.Sitio.Iniciar(puerto, datos);
 		System.Environment.SetEnvironmentVariable("JUEGO_SERVIDOR", "http://127.0.0.1:" + puerto + "/");

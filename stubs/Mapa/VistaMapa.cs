@@ -39,8 +39,8 @@ public class VistaMapa : MonoBehaviour
 
 	void CentrarTaqueria()
 	{
-		double.TryParse(DatosTacoApp.taqueriaActual.latitud, out latitud);
-		double.TryParse(DatosTacoApp.taqueriaActual.longitud, out longitud);
+		double.TryParse(DatosTacoApp.taqueriaActual.latitud, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out latitud);
+		double.TryParse(DatosTacoApp.taqueriaActual.longitud, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out longitud);
 		zoom = 18;
 		Mover();
 	}

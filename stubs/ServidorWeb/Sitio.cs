@@ -188,7 +188,7 @@ namespace ServidorWeb
 				case "ObtenerUsername.php":
 					return f["Key"] != "USERNAME_KEY_PLACEHOLDER" || u == null ? "" : u.nombre;
 				case "ObtenerPassword.php":
-					return f["Key"] != "PASSWORD_KEY_PLACEHOLDER" || u == null || u != porNombre ? "" : u.password;
+					return f["Key"] != "PASSWORD_KEY_PLACEHOLDER" || u == null || u != porNombre || u.password != f["Password"] ? "" : u.password;
 				case "ObtenerCorreo.php":
 					return porNombre == null || porNombre.password != f["Password"] ? "" : porNombre.correo;
 				case "CompararUsuario.php": return porNombre == null ? "0" : "1";
