@@ -429,6 +429,7 @@ public class OrderManager : MonoBehaviour {
 					IngredientType tmpIng = (IngredientType) meats[Random.Range(0,meats.Count)] ;
 					
 					meats.Remove(tmpIng);
+					currentMeats--;
 				}
 				
 				int numSybeFen = Random.Range(1,maximoSybeFen);

@@ -11,10 +11,10 @@ public class JuegoTests : Partida
 {
 	static void Tocar(string nombre) { Tocar(GameObject.Find(nombre)); }
 
-	// level 1 of Clasico, from its first tap until orders come (each asks for one Bistec taco)
-	static OrderManager Jugar()
+	// a level of Clasico, from its first tap until orders come (on level 1 each asks for one Bistec taco)
+	static OrderManager Jugar(int nivel = 1)
 	{
-		GameSettings.CurrentCareerLevel = 1;
+		GameSettings.CurrentCareerLevel = nivel;
 		GameSettings.SetUnlokedCarrerLevel();
 		Cargar("CareerClasico 4G");
 		Pulsar("tapToContinue");
@@ -123,6 +123,21 @@ public class JuegoTests : Partida
 		Assert.Equal(GameState.Win, GameManager.current.state);
 		Assert.Equal(2, GameSettings.GetUnlokedCarrerLevel());
 		Assert.Equal(2, GameSettings.MedalCareer);
+	}
+
+	[Fact]
+	public void AnOrderWithSodasSplitsItsTacosOverTheMeatsLeft()
+	{
+		OrderManager om = Jugar(21); // four meats, and sodas
+		om.aparicionSybeFen = 100;
+		om.numberTacos = new[] { 0, 0, 0, 100, 0, 0, 0, 0 };
+		for (int i = 0; i < 300; i++)
+		{
+			Order order = (Order)new GameObject("Order").AddComponent(typeof(Order));
+			om.SetupOrder(order);
+			Assert.Equal(4, order.tacos.Where(t => !t.CheckSybeFen()).Sum(t => t.quantity));
+			Assert.True(order.tacos.Length <= 4); // three meats left, and the soda
+		}
 	}
 
 	[Fact]
