@@ -117,6 +117,8 @@ namespace UnityEngine
 				colaToques.Enqueue(new[] { Toque(Mathf.Lerp(x1, x2, (float)i / pasos), Mathf.Lerp(y1, y2, (float)i / pasos), TouchPhase.Moved) });
 			colaToques.Enqueue(new[] { Toque(x2, y2, TouchPhase.Ended) });
 		}
+		// one frame with several fingers at once (positions as Input gives them, y up)
+		public static void Toques(params Touch[] dedos) { colaToques.Enqueue(dedos); }
 		static Touch Toque(float x, float y, TouchPhase f) { return new Touch { fingerId = 0, phase = f, position = new Vector2(x, Screen.height - y) }; }
 		public static void Tecla(KeyCode k) { colaTeclas.Enqueue(k); }
 		public static void Gps(float lat, float lon) { gps = new LocationInfo { latitude = lat, longitude = lon }; }
