@@ -23,7 +23,9 @@ public abstract class Partida : IDisposable
 		audio.AddComponent(typeof(AudioSource));
 		audio.AddComponent(typeof(ChangeAudio));
 	}
-	public void Dispose() { PlayGameServices.logros.Clear(); GoogleIAB.compras.Clear(); Motor.Reiniciar(); if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true); }
+	// the scene left is destroyed as a scene change destroys it, so none of its scripts still hears
+	// the static EventRouter in the next test
+	public void Dispose() { foreach (GameObject go in Motor.Escena().ToArray()) Motor.DestruirYa(go); PlayGameServices.logros.Clear(); GoogleIAB.compras.Clear(); Motor.Reiniciar(); if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true); }
 
 	protected static void Cargar(string escena) { Application.LoadLevel(escena); Motor.Frames(10); }
 	protected static void Tocar(GameObject go) { Vector2 p = Motor.EnPantalla(go); Motor.Tocar(p.x, p.y); Motor.Frames(3); }
