@@ -85,10 +85,10 @@ public class TouchManager : MonoBehaviour {
 
 	            if (touch.phase == TouchPhase.Began) 
 	            {
-	                // This return leaves Update, so touches after this one are skipped for the
+	                // Only this touch is skipped; the other fingers' touches still go out this
 	                // frame.
 	                if ( !IsValid( touch.position ) )
-	                return;
+	                continue;
 
 	                if (Physics.Raycast(ray, out hit, distance, layerMask)) 
 	                {
@@ -110,7 +110,7 @@ public class TouchManager : MonoBehaviour {
 	            else 
 	            {
 	                if ( !IsValid( touch.position ) )
-	                return;
+	                continue;
 
 	                if (Physics.Raycast(ray, out hit, distance, layerMask)) 
 	                {

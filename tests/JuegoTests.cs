@@ -67,6 +67,27 @@ public class JuegoTests : Partida
 		Assert.True(GameSettings.GameTimeCareer > 0);
 	}
 
+	// a finger as Input gives it: its id, and x and y from the bottom left
+	static Touch Dedo(int id, float x, float y, TouchPhase fase) { return new Touch { fingerId = id, position = new Vector2(x, y), phase = fase }; }
+
+	[Fact]
+	public void AFingerInANonSensitiveAreaLeavesTheOtherFingersTouchesGoingOut()
+	{
+		// the intro goes on as a finger comes down, or, set to, as it lifts, while another finger
+		// comes down or moves in the corner the camera ignores
+		GameSettings.CurrentCareerLevel = 1;
+		foreach (TouchTrigger.TouchTriggerEvent cuando in new[] { TouchTrigger.TouchTriggerEvent.Down, TouchTrigger.TouchTriggerEvent.Up })
+		{
+			Cargar("BeganClasico 4G");
+			((TouchManager)Camera.main.GetComponent(typeof(TouchManager))).nonSensitiveAreas = new[] { new Rect(0, 0, 100, 100) };
+			((TouchTrigger)GameObject.Find("Intro").GetComponent(typeof(TouchTrigger))).type = cuando;
+			bool baja = cuando == TouchTrigger.TouchTriggerEvent.Down;
+			Motor.Toques(Dedo(0, 50, 50, baja ? TouchPhase.Began : TouchPhase.Moved), Dedo(1, 400, 240, baja ? TouchPhase.Began : TouchPhase.Ended));
+			Motor.Frames(2);
+			Assert.Equal("CareerClasico 4G", Application.loadedLevelName);
+		}
+	}
+
 	[Fact]
 	public void AnOrderTakesTheTacoItAsksForAndRejectsAnother()
 	{
