@@ -194,6 +194,7 @@ public class HandZombieManager : MonoBehaviour {
 					
 					handZombie.TF = TF;
 					TF.hand = hand;
+					TF.isAssignedHand = true;
 					handZombie.stateHandMe = StateHand.Assigned;
 					handZombie.Appear();
 				}

@@ -45,6 +45,11 @@ public class ModosTests : Partida
 		Arrastrar(Ingrediente(IngredientType.Tortilla), Area());
 		Arrastrar(Ingrediente(IngredientType.Bistec), Area());
 		Assert.NotNull(GameObject.Find("Taco(Clone)"));
+		// two hands at once: the second finds the area taken and goes back
+		HandZombieManager.current.Instantiate();
+		HandZombieManager.current.Instantiate();
+		Motor.Frame();
+		Assert.Single(Todos<HandZombie>().Where(h => h.stateHandMe == StateHand.Assigned));
 		Motor.Esperar(25);
 		Assert.Null(GameObject.Find("Taco(Clone)"));
 		Assert.Equal(GameManager.current.badTacoPenalty, GameManager.current.score);
