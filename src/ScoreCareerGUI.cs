@@ -184,7 +184,8 @@ public class ScoreCareerGUI : MonoBehaviour {
 				orderNeeded[0].text = totalNeededtacos[levelSelected-1]+"";
 				orderNeeded[1].text = totalBetweenTacos[levelSelected-1]+"";
 				orderNeeded[2].text = totaltacos[levelSelected-1]+"";
-				levelNumber.text = levelSelected.ToString();
+				if(levelNumber)
+					levelNumber.text = levelSelected.ToString();
 			
 		// BroadcastMessage reaches this object and all its children. With the default options,
 		// Unity logs an error if no component handles "Active".

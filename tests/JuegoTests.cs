@@ -67,6 +67,17 @@ public class JuegoTests : Partida
 		Assert.True(GameSettings.GameTimeCareer > 0);
 	}
 
+	[Fact]
+	public void ASignWithoutALevelNumberStillShowsTheChosenLevel()
+	{
+		Application.LoadLevel("SelectedLevelCareerClasico 4G");
+		Motor.Frame();
+		GameObject.Find("Sign/LevelNumber").name = "Nivel"; // before the sign wakes
+		Motor.Frames(10);
+		Assert.Equal("4", ((TextMesh)GameObject.Find("Sign/MedalPoints3").GetComponent(typeof(TextMesh))).text);
+		Assert.True(((Renderer)GameObject.Find("Sign").GetComponent(typeof(Renderer))).enabled);
+	}
+
 	// a finger as Input gives it: its id, and x and y from the bottom left
 	static Touch Dedo(int id, float x, float y, TouchPhase fase) { return new Touch { fingerId = id, position = new Vector2(x, y), phase = fase }; }
 
