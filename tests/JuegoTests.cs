@@ -121,6 +121,21 @@ public class JuegoTests : Partida
 	}
 
 	[Fact]
+	public void AnAreaSizedFromItsSpriteTakesWhatIsDroppedOnIt()
+	{
+		Jugar();
+		GameObject area = GameObject.Find("Area Tacos/Area 0");
+		((DropArea)area.GetComponent(typeof(DropArea))).area = new Rect();
+		Sprite_TM sprite = (Sprite_TM)area.AddComponent(typeof(Sprite_TM));
+		sprite.width = 60;
+		sprite.height = 80;
+		area.AddComponent(typeof(SetAreaFromSprite));
+		Motor.Frames(2);
+		Arrastrar(GameObject.Find("Ingredientes/Tortilla"), area);
+		Assert.NotNull(GameObject.Find("Taco(Clone)"));
+	}
+
+	[Fact]
 	public void AnOrderWhoseLifeRunsOutIsLost()
 	{
 		OrderManager om = Jugar();
