@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Text;
 using System;
+using System.Globalization;
 
 public class ConfiguracionEscenario : MonoBehaviour {
 
@@ -83,8 +84,8 @@ public class ConfiguracionEscenario : MonoBehaviour {
 		
 		orderManager.ordersToCreate = int.Parse(palabraSeparada[0]);
 		orderManager.ordersToWin = int.Parse(palabraSeparada[1]);
-		orderManager.spawnDelay = float.Parse(palabraSeparada[2]);
-		orderManager.orderLife = float.Parse(palabraSeparada[3]);
+		orderManager.spawnDelay = float.Parse(palabraSeparada[2], CultureInfo.InvariantCulture);
+		orderManager.orderLife = float.Parse(palabraSeparada[3], CultureInfo.InvariantCulture);
 		//aqui cambiamos el valor de la cebolla a 0 o 1
 		orderManager.onionAvailable = int.Parse(palabraSeparada[8]) == 1;
 		//CHIVA A LA COLA
@@ -96,15 +97,15 @@ public class ConfiguracionEscenario : MonoBehaviour {
 		
 		if(GameManager.current.mode == GameMode.CareerZombie)
 		{
-			handZombieManager.timeMin = float.Parse(palabraSeparada[10]);
+			handZombieManager.timeMin = float.Parse(palabraSeparada[10], CultureInfo.InvariantCulture);
 			if(handZombieManager.timeMin == 0)
 			Destroy(handZombieManager.gameObject);
 			else
 			{
 			handZombieManager.percentAppearHand2 = int.Parse(palabraSeparada[9]);
-			handZombieManager.timeMax = float.Parse(palabraSeparada[11]);
-			handZombieManager.waitTimeHand = float.Parse(palabraSeparada[12]);
-			handZombieManager.velocityTimeHand = float.Parse(palabraSeparada[13]);
+			handZombieManager.timeMax = float.Parse(palabraSeparada[11], CultureInfo.InvariantCulture);
+			handZombieManager.waitTimeHand = float.Parse(palabraSeparada[12], CultureInfo.InvariantCulture);
+			handZombieManager.velocityTimeHand = float.Parse(palabraSeparada[13], CultureInfo.InvariantCulture);
 			}
 			
 			//Ponemos la musica
@@ -113,13 +114,13 @@ public class ConfiguracionEscenario : MonoBehaviour {
 		
 		if(GameManager.current.mode == GameMode.CareerSummer)
 		{
-			orderManager.FillWetNotesIndex(float.Parse(palabraSeparada[9]), orderManager.ordersToCreate);
+			orderManager.FillWetNotesIndex(float.Parse(palabraSeparada[9], CultureInfo.InvariantCulture), orderManager.ordersToCreate);
 			
-			crabMgr.doubleTapCrabProbability = float.Parse(palabraSeparada[10]);
-			crabMgr.minTimeRespawn = float.Parse(palabraSeparada[11]);
-			crabMgr.maxTimeRespawn = float.Parse(palabraSeparada[12]);
-			crabMgr.timeToWaitBeforeJump = float.Parse(palabraSeparada[13]);
-			crabMgr.jumpTime = float.Parse(palabraSeparada[14]);
+			crabMgr.doubleTapCrabProbability = float.Parse(palabraSeparada[10], CultureInfo.InvariantCulture);
+			crabMgr.minTimeRespawn = float.Parse(palabraSeparada[11], CultureInfo.InvariantCulture);
+			crabMgr.maxTimeRespawn = float.Parse(palabraSeparada[12], CultureInfo.InvariantCulture);
+			crabMgr.timeToWaitBeforeJump = float.Parse(palabraSeparada[13], CultureInfo.InvariantCulture);
+			crabMgr.jumpTime = float.Parse(palabraSeparada[14], CultureInfo.InvariantCulture);
 			
 			//Ponemos la musica
 			this.InGameAudioChange(palabraSeparada[15].Trim());

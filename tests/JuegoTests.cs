@@ -2,6 +2,7 @@
 // rests on (orders, win or game over, combos, pause).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -170,6 +171,23 @@ public class JuegoTests : Partida
 		Assert.Equal(GameState.Win, GameManager.current.state);
 		Assert.Equal(2, GameSettings.GetUnlokedCarrerLevel());
 		Assert.Equal(2, GameSettings.MedalCareer);
+	}
+
+	[Fact]
+	public void ALevelReadsItsDecimalsAlsoOnADeviceWithADecimalComma()
+	{
+		Func<string, Type, UnityEngine.Object> previo = Motor.CargarRecurso;
+		Motor.CargarRecurso = (ruta, tipo) => ruta == "Niveles/Clasico"
+			? new TextAsset { datos = System.Text.Encoding.ASCII.GetBytes("4/3/2.5/59.5/(100,0,0,0,0,0,0,0)/(1,0,0,0)/(0,0)/(100,0,0)/0/0/0") } : previo(ruta, tipo);
+		CultureInfo cultura = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+		try
+		{
+			OrderManager om = Jugar();
+			Assert.Equal(2.5f, om.spawnDelay);
+			Assert.Equal(59.5f, om.orderLife);
+		}
+		finally { CultureInfo.CurrentCulture = cultura; }
 	}
 
 	[Fact]
