@@ -11,17 +11,14 @@ public class SwitchTexture : MonoBehaviour {
 	void Start () {
 		if(gameObject.name == "SybeFen")
 		{
-			// The integer upper bound is exclusive, so this is 1 or 2.
-			randomChivaTex = Random.Range(1,3);
-			if(randomChivaTex == 1)
+			if(getSettedChivaTex() == 1)
 			{
 				gameObject.renderer.material.mainTexture = texNormal;
 			}else{
 				gameObject.renderer.material.mainTexture = texZero;
 			}
 		}else{
-			// Copies the SybeFen object's pick. If that Start has not run yet, this reads 0 and
-			// uses texZero.
+			// Copies the SybeFen object's pick, which is made here if that Start has not run yet.
 			int texture = GameObject.Find("SybeFen").GetComponent<SwitchTexture>().getSettedChivaTex();
 			if(texture == 1)
 			{
@@ -34,6 +31,10 @@ public class SwitchTexture : MonoBehaviour {
 	
 	public int getSettedChivaTex()
 	{
+		// Picked on the first call, whichever Start asks first, so every copy matches. The
+		// integer upper bound is exclusive, so this is 1 or 2.
+		if(randomChivaTex == 0)
+			randomChivaTex = Random.Range(1,3);
 		return this.randomChivaTex;
 	}
 }

@@ -206,6 +206,28 @@ public class JuegoTests : Partida
 	}
 
 	[Fact]
+	public void ACopyOfTheSodaSignShowsTheTextureTheSignPicked()
+	{
+		Texture normal = new Texture2D(2, 2), cero = new Texture2D(2, 2);
+		for (int i = 0; i < 20; i++)
+		{
+			// the copy starts before the sign
+			GameObject[] letreros = { new GameObject("SybeFen copia"), new GameObject("SybeFen") };
+			foreach (GameObject go in letreros)
+			{
+				go.AddComponent(typeof(MeshRenderer));
+				SwitchTexture st = (SwitchTexture)go.AddComponent(typeof(SwitchTexture));
+				st.texNormal = normal;
+				st.texZero = cero;
+			}
+			Motor.Frame();
+			Assert.Same(letreros[1].renderer.material.mainTexture, letreros[0].renderer.material.mainTexture);
+			foreach (GameObject go in letreros) UnityEngine.Object.Destroy(go);
+			Motor.Frame();
+		}
+	}
+
+	[Fact]
 	public void TacosWithinTheComboTimeAddUpAndAFailureOrAGapEndsTheCombo()
 	{
 		OrderManager om = Jugar();
