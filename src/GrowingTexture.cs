@@ -20,6 +20,9 @@ public class GrowingTexture
     private float holdElapsedTime = 0;
     private float elapsedTime = 0;
     private bool isFinal = false;
+    // OnGUI calls Update for layout and for repaint each frame; only the first call of a frame,
+    // told by Time.time, adds the frame's time.
+    private float lastTime = -1;
 
 
     // Informa si la animación terminó
@@ -44,6 +47,8 @@ public class GrowingTexture
         else texture = textureEng;
        
         float currentScale = minScale;
+        float deltaTime = (Time.time != lastTime) ? Time.deltaTime : 0;
+        lastTime = Time.time;
 
         // Grows over the first half of aninationTime, holds at full scale for holdTime, then
         // shrinks over the second half. With 1 s and 0.5 s that is grow 0.5 s, hold 0.5 s, shrink
@@ -53,11 +58,11 @@ public class GrowingTexture
             float t = elapsedTime / (aninationTime / 2f);
 
             currentScale = Mathf.Lerp(minScale, maxScale, t);
-            elapsedTime += Time.deltaTime;
+            elapsedTime += deltaTime;
         }
         else if (holdElapsedTime < holdTime)              //retencion en escala máxima
         {
-            holdElapsedTime += Time.deltaTime;
+            holdElapsedTime += deltaTime;
             currentScale = maxScale;
         }
         else if (elapsedTime > aninationTime / 2f && elapsedTime < aninationTime)              //decremento de escala
@@ -66,7 +71,7 @@ public class GrowingTexture
             float t = elapsedTime / (aninationTime / 2f) - 1;
 
             currentScale = Mathf.Lerp(maxScale, minScale, t);
-            elapsedTime += Time.deltaTime;
+            elapsedTime += deltaTime;
         }
         else if (loop)      //si se repite el ciclo, resetea contadores
         {
