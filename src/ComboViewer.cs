@@ -30,7 +30,7 @@ public class ComboViewer : MonoBehaviour
             // as last set.
             if (!isFinal)
             {
-                iTween.Stop(this.gameObject);
+                iTween.Stop(textMesh.gameObject);
                 isFinal = true;
             }
        
