@@ -273,9 +273,10 @@ public class SelectedLevels : MonoBehaviour {
 	public void  Press () {
 		back.StartSlide();
 		start.StartSlide();
-		// Once exit is set, PressLevel ignores further taps and OnGUI loads nameScene after the
-		// slides and sound end.
+		// Once exit is set, PressLevel ignores further taps, both buttons are disabled, and OnGUI
+		// loads nameScene after the slides and sound end.
 		exit = true;
+		selectedSomething = false;
 		Sound();
 	}
 	
