@@ -178,6 +178,7 @@ public class Sprite_TM : MonoBehaviour
 		m.colors = colors;
 
 		m.triangles = tri;
+		m.RecalculateNormals();
 		meshFilter.mesh = m;
 	}
 
