@@ -84,6 +84,9 @@ public class SybeFenMenu : MonoBehaviour {
     private void Sound()
     {
         if (SFXButton != null && GameSettings.IsSoundFX)
+        {
+            audio.clip = SFXButton;
             audio.Play();
+        }
     }
 }
