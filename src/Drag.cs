@@ -66,9 +66,13 @@ public class Drag : MonoBehaviour
 
     void Update()
     {
-        // Leaving the Playing state ends the drag.
-        if (GameManager.current.state != GameState.Playing)
+        // Leaving the Playing state ends the drag, with one Drop. In a scene without a
+        // GameManager only the release ends it.
+        if (GameManager.current && GameManager.current.state != GameState.Playing)
+        {
             Drop();
+            return;
+        }
 
         if (Application.isEditor)
         {
