@@ -34,10 +34,10 @@ public class OrderAppearAnimation : MonoBehaviour {
 	public iTween.EaseType ease = iTween.EaseType.easeInBack;
 	// Use this for initialization
 	void Start () {
-		// Runs once on start. It slides in from 100 units above, in local space, to the position
-		// it was given.
+		// Runs once on start. It slides in from distance units above, in local space, to the
+		// position it was given.
 		iTween.MoveFrom(gameObject, iTween.Hash(
-			"y", 100,
+			"y", distance,
 			"islocal", true,
 			"time", time,
 			"easetype", ease
