@@ -2,6 +2,7 @@
 // rests on (orders, win or game over, combos, pause).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -11,10 +12,10 @@ public class JuegoTests : Partida
 {
 	static void Tocar(string nombre) { Tocar(GameObject.Find(nombre)); }
 
-	// level 1 of Clasico, from its first tap until orders come (each asks for one Bistec taco)
-	static OrderManager Jugar()
+	// a level of Clasico, from its first tap until orders come (on level 1 each asks for one Bistec taco)
+	static OrderManager Jugar(int nivel = 1)
 	{
-		GameSettings.CurrentCareerLevel = 1;
+		GameSettings.CurrentCareerLevel = nivel;
 		GameSettings.SetUnlokedCarrerLevel();
 		Cargar("CareerClasico 4G");
 		Pulsar("tapToContinue");
@@ -68,6 +69,38 @@ public class JuegoTests : Partida
 	}
 
 	[Fact]
+	public void ASignWithoutALevelNumberStillShowsTheChosenLevel()
+	{
+		Application.LoadLevel("SelectedLevelCareerClasico 4G");
+		Motor.Frame();
+		GameObject.Find("Sign/LevelNumber").name = "Nivel"; // before the sign wakes
+		Motor.Frames(10);
+		Assert.Equal("4", ((TextMesh)GameObject.Find("Sign/MedalPoints3").GetComponent(typeof(TextMesh))).text);
+		Assert.True(((Renderer)GameObject.Find("Sign").GetComponent(typeof(Renderer))).enabled);
+	}
+
+	// a finger as Input gives it: its id, and x and y from the bottom left
+	static Touch Dedo(int id, float x, float y, TouchPhase fase) { return new Touch { fingerId = id, position = new Vector2(x, y), phase = fase }; }
+
+	[Fact]
+	public void AFingerInANonSensitiveAreaLeavesTheOtherFingersTouchesGoingOut()
+	{
+		// the intro goes on as a finger comes down, or, set to, as it lifts, while another finger
+		// comes down or moves in the corner the camera ignores
+		GameSettings.CurrentCareerLevel = 1;
+		foreach (TouchTrigger.TouchTriggerEvent cuando in new[] { TouchTrigger.TouchTriggerEvent.Down, TouchTrigger.TouchTriggerEvent.Up })
+		{
+			Cargar("BeganClasico 4G");
+			((TouchManager)Camera.main.GetComponent(typeof(TouchManager))).nonSensitiveAreas = new[] { new Rect(0, 0, 100, 100) };
+			((TouchTrigger)GameObject.Find("Intro").GetComponent(typeof(TouchTrigger))).type = cuando;
+			bool baja = cuando == TouchTrigger.TouchTriggerEvent.Down;
+			Motor.Toques(Dedo(0, 50, 50, baja ? TouchPhase.Began : TouchPhase.Moved), Dedo(1, 400, 240, baja ? TouchPhase.Began : TouchPhase.Ended));
+			Motor.Frames(2);
+			Assert.Equal("CareerClasico 4G", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
 	public void AnOrderTakesTheTacoItAsksForAndRejectsAnother()
 	{
 		OrderManager om = Jugar();
@@ -86,6 +119,21 @@ public class JuegoTests : Partida
 		Assert.True(order == null);
 		Assert.Equal(1, om.ordersFine);
 		Assert.Equal(5, GameManager.current.score);
+	}
+
+	[Fact]
+	public void AnAreaSizedFromItsSpriteTakesWhatIsDroppedOnIt()
+	{
+		Jugar();
+		GameObject area = GameObject.Find("Area Tacos/Area 0");
+		((DropArea)area.GetComponent(typeof(DropArea))).area = new Rect();
+		Sprite_TM sprite = (Sprite_TM)area.AddComponent(typeof(Sprite_TM));
+		sprite.width = 60;
+		sprite.height = 80;
+		area.AddComponent(typeof(SetAreaFromSprite));
+		Motor.Frames(2);
+		Arrastrar(GameObject.Find("Ingredientes/Tortilla"), area);
+		Assert.NotNull(GameObject.Find("Taco(Clone)"));
 	}
 
 	[Fact]
@@ -123,6 +171,60 @@ public class JuegoTests : Partida
 		Assert.Equal(GameState.Win, GameManager.current.state);
 		Assert.Equal(2, GameSettings.GetUnlokedCarrerLevel());
 		Assert.Equal(2, GameSettings.MedalCareer);
+	}
+
+	[Fact]
+	public void ALevelReadsItsDecimalsAlsoOnADeviceWithADecimalComma()
+	{
+		Func<string, Type, UnityEngine.Object> previo = Motor.CargarRecurso;
+		Motor.CargarRecurso = (ruta, tipo) => ruta == "Niveles/Clasico"
+			? new TextAsset { datos = System.Text.Encoding.ASCII.GetBytes("4/3/2.5/59.5/(100,0,0,0,0,0,0,0)/(1,0,0,0)/(0,0)/(100,0,0)/0/0/0") } : previo(ruta, tipo);
+		CultureInfo cultura = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+		try
+		{
+			OrderManager om = Jugar();
+			Assert.Equal(2.5f, om.spawnDelay);
+			Assert.Equal(59.5f, om.orderLife);
+		}
+		finally { CultureInfo.CurrentCulture = cultura; }
+	}
+
+	[Fact]
+	public void AnOrderWithSodasSplitsItsTacosOverTheMeatsLeft()
+	{
+		OrderManager om = Jugar(21); // four meats, and sodas
+		om.aparicionSybeFen = 100;
+		om.numberTacos = new[] { 0, 0, 0, 100, 0, 0, 0, 0 };
+		for (int i = 0; i < 300; i++)
+		{
+			Order order = (Order)new GameObject("Order").AddComponent(typeof(Order));
+			om.SetupOrder(order);
+			Assert.Equal(4, order.tacos.Where(t => !t.CheckSybeFen()).Sum(t => t.quantity));
+			Assert.True(order.tacos.Length <= 4); // three meats left, and the soda
+		}
+	}
+
+	[Fact]
+	public void ACopyOfTheSodaSignShowsTheTextureTheSignPicked()
+	{
+		Texture normal = new Texture2D(2, 2), cero = new Texture2D(2, 2);
+		for (int i = 0; i < 20; i++)
+		{
+			// the copy starts before the sign
+			GameObject[] letreros = { new GameObject("SybeFen copia"), new GameObject("SybeFen") };
+			foreach (GameObject go in letreros)
+			{
+				go.AddComponent(typeof(MeshRenderer));
+				SwitchTexture st = (SwitchTexture)go.AddComponent(typeof(SwitchTexture));
+				st.texNormal = normal;
+				st.texZero = cero;
+			}
+			Motor.Frame();
+			Assert.Same(letreros[1].renderer.material.mainTexture, letreros[0].renderer.material.mainTexture);
+			foreach (GameObject go in letreros) UnityEngine.Object.Destroy(go);
+			Motor.Frame();
+		}
 	}
 
 	[Fact]
