@@ -2,7 +2,6 @@
 // loopback port with a temporary data folder (JUEGO_SERVIDOR points at it), then the rules they rest on.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -58,13 +57,6 @@ public class AppTests : Partida
 	}
 	static void Marcar(string objeto) { Hacer(() => ((FiltroTacos)GameObject.Find(objeto).GetComponent(typeof(FiltroTacos))).toggle.isOn = true); }
 	static void TomarFoto() { Motor.Frames(2); Hacer(Script<TomarFoto>().BotonTomarFoto); Motor.Frames(6); }
-	// on a device whose language writes decimals with a comma, as the server's coordinates never are
-	static void EnEspanol(Action prueba)
-	{
-		CultureInfo antes = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("es-ES");
-		try { prueba(); } finally { CultureInfo.CurrentCulture = antes; }
-	}
 
 	[Fact]
 	public void SignInFromTheMapBannerKeepsSavesAndShowsTheUser()

@@ -2,7 +2,6 @@
 // rests on (orders, win or game over, combos, pause).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -179,15 +178,12 @@ public class JuegoTests : Partida
 		Func<string, Type, UnityEngine.Object> previo = Motor.CargarRecurso;
 		Motor.CargarRecurso = (ruta, tipo) => ruta == "Niveles/Clasico"
 			? new TextAsset { datos = System.Text.Encoding.ASCII.GetBytes("4/3/2.5/59.5/(100,0,0,0,0,0,0,0)/(1,0,0,0)/(0,0)/(100,0,0)/0/0/0") } : previo(ruta, tipo);
-		CultureInfo cultura = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("es-ES");
-		try
+		EnEspanol(() =>
 		{
 			OrderManager om = Jugar();
 			Assert.Equal(2.5f, om.spawnDelay);
 			Assert.Equal(59.5f, om.orderLife);
-		}
-		finally { CultureInfo.CurrentCulture = cultura; }
+		});
 	}
 
 	[Fact]

@@ -1,7 +1,8 @@
 // What the tests share: a fresh save in a temporary folder, the start program's scenes, the music
-// object the menus leave behind, and the player's taps and drags.
+// object the menus leave behind, the player's taps and drags, and a device that writes decimals with a comma.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -34,6 +35,13 @@ public abstract class Partida : IDisposable
 		Dibujo d = Motor.UltimoGUI.First(x => x.estilo == estilo);
 		Motor.Tocar(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2);
 		Motor.Frames(3);
+	}
+	// on a device whose language writes decimals with a comma, as the level files and the server never do
+	protected static void EnEspanol(Action prueba)
+	{
+		CultureInfo antes = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+		try { prueba(); } finally { CultureInfo.CurrentCulture = antes; }
 	}
 	protected static void Arrastrar(GameObject desde, GameObject hasta)
 	{
