@@ -19,7 +19,7 @@ public class CargarFoto : MonoBehaviour {
             textura.LoadImage(Foto.bytes);
             textura.Apply();
             // Scales to 416x312 before building the sprite so it uses the scaled size.
-            TextureScale.Bilinear(textura, (int)416, (int)312);
+            TextureScale.Bilinear(textura, 416, 312);
             if (textura != null)
             {
                 cargarFOTO.sprite = Sprite.Create(textura, new Rect(0f, 0f, textura.width, textura.height), new Vector2(.5f, .5f));

@@ -16,7 +16,7 @@ public class CargarScreenShot : MonoBehaviour
             sourceTex = new Texture2D(Captura.width, Captura.height, TextureFormat.RGB24, true, true);
             sourceTex.LoadImage(Captura.bytes);
             sourceTex.Apply();
-            TextureScale.Bilinear(sourceTex, (int)416, (int)312);
+            TextureScale.Bilinear(sourceTex, 416, 312);
             if (sourceTex != null)
                 spriteImage.sprite = Sprite.Create(sourceTex, new Rect(0f, 0f, sourceTex.width, sourceTex.height), new Vector2(.5f, .5f));
         }
