@@ -101,11 +101,11 @@ public class EditarPerfil : Servidor
 				if (estadoVacio && estadoOldPassword && estadoNewPassword && estadoPasswordMinimo && comparacionCorreo && estadoCorreo) {
 					estadoAlerta = false;
 					//Se actualiza el correo y la contraseña
-					bool e = Servicios.UpdateUsuario (DatosTacoApp.usuario.idUsuario, newPassword.text, correo.text);
+					bool actualizado = Servicios.UpdateUsuario (DatosTacoApp.usuario.idUsuario, newPassword.text, correo.text);
 					Foto.Reset ();
 					DatosNuevaCuenta.Reset ();
 					//Muestra el mensaje de exito
-					if (e) {
+					if (actualizado) {
 						DatosNuevaCuenta.estadoCrearCuenta = ResultadoTransaccion.Exitoso;
 						alertaExitosa.SetActive (true);
 						DatosTacoApp.usuario = Servicios.GetUsuario (DatosTacoApp.usuario.nombre, newPassword.text);
@@ -121,11 +121,11 @@ public class EditarPerfil : Servidor
 					estadoAlerta = false;
 
 					//Se actualiza el correo
-					bool i = Servicios.UpdateUsuario (DatosTacoApp.usuario.idUsuario, DatosTacoApp.usuario.password, correo.text);
+					bool actualizado = Servicios.UpdateUsuario (DatosTacoApp.usuario.idUsuario, DatosTacoApp.usuario.password, correo.text);
 					Foto.Reset ();
 					DatosNuevaCuenta.Reset ();
 					//Muestra el mensaje de exito
-					if (i) {
+					if (actualizado) {
 						DatosNuevaCuenta.estadoCrearCuenta = ResultadoTransaccion.Exitoso;
 						alertaExitosa.SetActive (true);
 						DatosTacoApp.usuario = Servicios.GetUsuario (DatosTacoApp.usuario.nombre, DatosTacoApp.usuario.password);
@@ -149,11 +149,11 @@ public class EditarPerfil : Servidor
 				if (estadoVacio && estadoOldPassword && estadoNewPassword && estadoPasswordMinimo && estadoCorreo) {
 					estadoAlerta = false;
 					//Se actualiza el correo y la contraseña
-					bool g = Servicios.UpdateUsuario (DatosTacoApp.usuario.idUsuario, newPassword.text, DatosTacoApp.usuario.correo);
+					bool actualizado = Servicios.UpdateUsuario (DatosTacoApp.usuario.idUsuario, newPassword.text, DatosTacoApp.usuario.correo);
 					Foto.Reset ();
 					DatosNuevaCuenta.Reset ();
 					//Muestra el mensaje de exito
-					if (g) {
+					if (actualizado) {
 						DatosNuevaCuenta.estadoCrearCuenta = ResultadoTransaccion.Exitoso;
 						alertaExitosa.SetActive (true);
 						DatosTacoApp.usuario = Servicios.GetUsuario (DatosTacoApp.usuario.nombre, newPassword.text);
