@@ -72,18 +72,18 @@ public class InfoTaqueria : Servidor {
 	public GameObject textoDenunciaErrorServidor;
 
 	private int reporte;
-	private bool estadoL;
-	private bool estadoT;
+	private bool estadoLogin;
+	private bool estadoTaqueria;
 	private bool cargarFotoTaqueria;
 
 	public override void Awake () { // execute at start
 
 		base.Awake ();
 
-		// An idUsuario of 0 counts as signed out, the same as a null user. estadoL records the
+		// An idUsuario of 0 counts as signed out, the same as a null user. estadoLogin records the
 		// signed-in state for the button handlers.
 		if (DatosTacoApp.usuario != null && DatosTacoApp.usuario.idUsuario != 0) {
-			estadoL = true;
+			estadoLogin = true;
 			Avatar.SetActive (true);
 			Logout.SetActive (true);
 			Login.SetActive (false);
@@ -114,7 +114,7 @@ public class InfoTaqueria : Servidor {
 				Servicios.GetTaqueriaImagen (DatosTacoApp.taqueriaActual);
 			}
 
-			estadoT = true;
+			estadoTaqueria = true;
 			nombreTaqueria.text = DatosTacoApp.taqueriaActual.taqueria;
 			direccionTaqueria.text = DatosTacoApp.taqueriaActual.direccion;
 			tacosTaqueria.text = DatosTacoApp.taqueriaActual.GetTacos ();			
@@ -156,7 +156,7 @@ public class InfoTaqueria : Servidor {
 		// Resets the review and report pop-ups to closed before any user action.
 		BotonCerrarReview ();
 
-		if (estadoL && estadoT) {
+		if (estadoLogin && estadoTaqueria) {
 		    // These service calls return true while the user may still act. False means a report
 		    // or review already exists, so the button is disabled.
 		    if (!Servicios.EstadoDenunciaTaqueria (DatosTacoApp.usuario.idUsuario, DatosTacoApp.taqueriaActual.idTaqueria))// verific-> usuario - tacoteria--->si ya hizo una denuncia
@@ -211,7 +211,7 @@ public class InfoTaqueria : Servidor {
 
 		public void BotonAbirReporte () {
 		if (Servicios.Conexion ()) {
-			if (estadoL) {
+			if (estadoLogin) {
 				// The report pop-up opens only when no other pop-up or message is showing, so
 				// dialogs never stack.
 				if (mensajeReviewExitoso.activeInHierarchy == false && mensajeReviewFallido.activeInHierarchy == false && popUpReview.activeInHierarchy == false && mensajeDenunciaExitosa.activeInHierarchy == false && mensajeDenunciaFallida.activeInHierarchy == false) {
@@ -272,7 +272,7 @@ public class InfoTaqueria : Servidor {
 
 	public void BotonAbrirReview () {
 
-		if (estadoL) {
+		if (estadoLogin) {
 			if (mensajeReviewExitoso.activeInHierarchy == false && mensajeReviewFallido.activeInHierarchy == false && mensajeReviewNoRate.activeInHierarchy == false && popUpReportar.activeInHierarchy == false && mensajeDenunciaExitosa.activeInHierarchy == false && mensajeDenunciaFallida.activeInHierarchy == false) {
 				popUpReview.SetActive (true);
 			}
