@@ -24,9 +24,9 @@ public class LanguageListApp
 	/// <summary>
 	/// Writes into the project's Resources folder under Application.dataPath.
 	/// </summary>
-	public static void SaveList( LanguageListApp weaponList )
+	public static void SaveList( LanguageListApp languageList )
 	{
-		ObjectSerializerApp.SaveObject<LanguageListApp>(weaponList, resourcePath);
+		ObjectSerializerApp.SaveObject<LanguageListApp>(languageList, resourcePath);
 	}
 }
 
