@@ -634,16 +634,16 @@ public class Servidor : MonoBehaviour {
 				string[] datos = texto.Split('|');
 				foreach(string d in datos) {
 					if(d != string.Empty) {
-						string[] datos2 = d.Split('-');
+						string[] datosComentario = d.Split('-');
 						try {
 							comentario = new Comentario();
-							comentario.idComentario = int.Parse(datos2[0]);
-							comentario.idTaqueria = int.Parse(datos2[1]);
-							comentario.idUsuario = int.Parse(datos2[2]);
-							comentario.nivel = int.Parse(datos2[3]);
-							comentario.reputacion = int.Parse(datos2[4]);
-							comentario.calificacion = int.Parse(datos2[5]);
-							comentario.comentariosSubidos = int.Parse(datos2[6]);
+							comentario.idComentario = int.Parse(datosComentario[0]);
+							comentario.idTaqueria = int.Parse(datosComentario[1]);
+							comentario.idUsuario = int.Parse(datosComentario[2]);
+							comentario.nivel = int.Parse(datosComentario[3]);
+							comentario.reputacion = int.Parse(datosComentario[4]);
+							comentario.calificacion = int.Parse(datosComentario[5]);
+							comentario.comentariosSubidos = int.Parse(datosComentario[6]);
 							comentarios.Add(comentario);
 						}
 						catch (Exception e) {
