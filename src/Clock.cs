@@ -19,7 +19,7 @@ public class Clock : MonoBehaviour
             
             // Reads the shown text, not currentTime, so the value is rounded to the shown
             // milliseconds: "01:05:250" becomes "00:01:05.250", 65.25 s, and 6525 hundredths.
-            string gameTime = (string)(scoreTextMesh.text);
+            string gameTime = scoreTextMesh.text;
             int x = gameTime.LastIndexOf(':');
             gameTime = gameTime.Remove(x, 1).Insert(x, ".");
 
@@ -34,7 +34,7 @@ public class Clock : MonoBehaviour
         get
         {
 
-            string gameTime = (string)(scoreTextMesh.text);
+            string gameTime = scoreTextMesh.text;
             int x = gameTime.LastIndexOf(':');
             gameTime = gameTime.Remove(x, 1).Insert(x, ".");
 
@@ -75,7 +75,7 @@ public class Clock : MonoBehaviour
     //guarda la hora 
     public void SaveTime()
     {
-        string gameTime = (string)(scoreTextMesh.text);
+        string gameTime = scoreTextMesh.text;
         int x = gameTime.LastIndexOf(':');
         gameTime = gameTime.Remove(x, 1).Insert(x, ".");
 

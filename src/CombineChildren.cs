@@ -20,7 +20,7 @@ public class CombineChildren : MonoBehaviour {
 		
 		for (int i=0;i<filters.Length;i++) {
 			MeshFilter filter = (MeshFilter)filters[i];
-			Renderer curRenderer = (Renderer)filters[i].renderer;
+			Renderer curRenderer = filters[i].renderer;
 			MeshCombineUtility.MeshInstance mi = new MeshCombineUtility.MeshInstance ();
 			mi.mesh = filter.sharedMesh;
 			
