@@ -213,15 +213,13 @@ public class ConfiguracionEscenario : MonoBehaviour {
 	{
 		if(GameManager.current.mode == GameMode.CareerZombie)
 		{
-			AudioClip aux= ((AudioClip)Resources.Load("audio/zombie ambient/snd_tacozombie_music_ingame0"+cancion)) as AudioClip;
-			Camera.main.audio.clip = aux;
+			Camera.main.audio.clip = (AudioClip)Resources.Load("audio/zombie ambient/snd_tacozombie_music_ingame0"+cancion);
 			Camera.main.SendMessage("ActivateSound");
 		}
 		
 		if(GameManager.current.mode == GameMode.CareerSummer)
 		{
-			AudioClip aux= ((AudioClip)Resources.Load("audio/Summer Music/snd_mus_tacosummer_ingame0"+cancion)) as AudioClip;
-			Camera.main.audio.clip = aux;
+			Camera.main.audio.clip = (AudioClip)Resources.Load("audio/Summer Music/snd_mus_tacosummer_ingame0"+cancion);
 			Camera.main.SendMessage("ActivateSound");
 		}
 	}
