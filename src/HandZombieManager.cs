@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class HandZombieManager : MonoBehaviour {	
 	
-	public delegate void HandZombieManagerDelegate(GameObject obj, TacoMaker tacoMaker);
+	public delegate void HandZombieManagerDelegate(GameObject hand, TacoMaker tacoMaker);
 	public delegate void InstantiateZombieManagerDelegate();
 
 	public static HandZombieManager current;
@@ -308,14 +308,14 @@ public class HandZombieManager : MonoBehaviour {
 	/// <summary>
 	/// Clears the area, then destroys only the first taco made by it.
 	/// </summary>
-	void SearchTaco(TacoMaker auxTacoMaker) {
+	void SearchTaco(TacoMaker tacoMaker) {
 		var tacos = GameObject.FindGameObjectsWithTag("Taco");
 		
 		foreach(var taco in tacos) {
 			var tacoComponent = taco.GetComponent<Taco>();
 			
-			if(tacoComponent.myMaker == auxTacoMaker) {
-				auxTacoMaker.CleanDestroy();
+			if(tacoComponent.myMaker == tacoMaker) {
+				tacoMaker.CleanDestroy();
 				GameObject.Destroy(taco);
 				return;
 			}
