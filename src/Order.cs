@@ -60,7 +60,7 @@ public class OrderChangeImage : MonoBehaviour {
 	
 	
 	
-	private int numRows;
+	private int rowIndex;
 	/// <summary>
 	/// Atlas base indices. The meat frame is base + meat - 1 because meat values start at 1. For
 	/// example, the first meat gives 7 + 1 - 1 = 7.
@@ -108,7 +108,7 @@ public class OrderChangeImage : MonoBehaviour {
 		
 		// The parent's name must parse as an integer or this throws. A parent named "1" maps to
 		// row 0.
-		numRows = int.Parse(transform.parent.name) -1;
+		rowIndex = int.Parse(transform.parent.name) -1;
 		
 		// carne, chiles and cebolla fall through and share the renderer and sprite lookup.
 		switch(ingredientMe)
@@ -137,7 +137,7 @@ public class OrderChangeImage : MonoBehaviour {
 		if(GameManager.current.mode != GameMode.TimeAttack)
 		{
 			// Rows past the end of the order, or with zero quantity, are blanked or hidden.
-			bool ordenesExist = (orderViewer.order.tacos.Length > numRows && orderViewer.order.tacos[numRows].quantity > 0);
+			bool ordenesExist = (orderViewer.order.tacos.Length > rowIndex && orderViewer.order.tacos[rowIndex].quantity > 0);
 			switch(ingredientMe)
 			{
 				
@@ -152,7 +152,7 @@ public class OrderChangeImage : MonoBehaviour {
 						{
 							if(isWetMesh)
 							{
-								orderMesh.text = orderViewer.order.tacos[numRows].quantity + "";
+								orderMesh.text = orderViewer.order.tacos[rowIndex].quantity + "";
 							}
 							else
 							{
@@ -167,13 +167,13 @@ public class OrderChangeImage : MonoBehaviour {
 							}								
 							else
 							{
-								orderMesh.text = orderViewer.order.tacos[numRows].quantity + "";
+								orderMesh.text = orderViewer.order.tacos[rowIndex].quantity + "";
 							}
 						}
 					}
 					else
 					{
-						orderMesh.text = orderViewer.order.tacos[numRows].quantity + "";	
+						orderMesh.text = orderViewer.order.tacos[rowIndex].quantity + "";	
 					}
 					
 				}
@@ -189,9 +189,9 @@ public class OrderChangeImage : MonoBehaviour {
 					if(GameManager.current.mode == GameMode.CareerSummer)
 					{
 						if(orderViewer.order.isWetNote)
-							sprite.uvIndex = indexCarneWet + (int)orderViewer.order.tacos[numRows].meat - 1;
+							sprite.uvIndex = indexCarneWet + (int)orderViewer.order.tacos[rowIndex].meat - 1;
 						else 
-							sprite.uvIndex = indexCarne + (int)orderViewer.order.tacos[numRows].meat - 1;
+							sprite.uvIndex = indexCarne + (int)orderViewer.order.tacos[rowIndex].meat - 1;
 						
 					}
 					else
@@ -202,7 +202,7 @@ public class OrderChangeImage : MonoBehaviour {
 							// In classic mode the same row object is reused across orders. A soda
 							// row switches material, size and atlas, and getSettedChivaTex picks
 							// which soda atlas to use.
-							if(orderViewer.order.tacos[numRows].meat == IngredientType.SybeFen)
+							if(orderViewer.order.tacos[rowIndex].meat == IngredientType.SybeFen)
 							{
 								int val = GameObject.Find("SybeFen").GetComponent<SwitchTexture>().getSettedChivaTex();
 
@@ -234,14 +234,14 @@ public class OrderChangeImage : MonoBehaviour {
 								sprite.width = hdWidht;
 								sprite.height = hdheight;
 								sprite.atlas = ingredientesAtlas;
-								sprite.uvIndex = indexCarne + (int)orderViewer.order.tacos[numRows].meat - 1;
+								sprite.uvIndex = indexCarne + (int)orderViewer.order.tacos[rowIndex].meat - 1;
 							}
 							
 							sprite.Reload();							
 						}
 						else
 						{
-							sprite.uvIndex = indexCarne + (int)orderViewer.order.tacos[numRows].meat - 1;
+							sprite.uvIndex = indexCarne + (int)orderViewer.order.tacos[rowIndex].meat - 1;
 						}
 						
 						
@@ -256,18 +256,18 @@ public class OrderChangeImage : MonoBehaviour {
 				break;
 				
 			case LocalTypeIngredient.chiles:
-				if(ordenesExist && orderViewer.order.tacos[numRows].hasChile)
+				if(ordenesExist && orderViewer.order.tacos[rowIndex].hasChile)
 				{
 					if(GameManager.current.mode == GameMode.CareerSummer)
 					{
 						if(orderViewer.order.isWetNote)
-							sprite.uvIndex = indexChileWet + (int)orderViewer.order.tacos[numRows].chile - 6;
+							sprite.uvIndex = indexChileWet + (int)orderViewer.order.tacos[rowIndex].chile - 6;
 						else
-							sprite.uvIndex = indexChile + (int)orderViewer.order.tacos[numRows].chile - 6;
+							sprite.uvIndex = indexChile + (int)orderViewer.order.tacos[rowIndex].chile - 6;
 					}
 					else
 					{
-						sprite.uvIndex = indexChile + (int)orderViewer.order.tacos[numRows].chile - 6;
+						sprite.uvIndex = indexChile + (int)orderViewer.order.tacos[rowIndex].chile - 6;
 					}
 					rendererMe.enabled = true;	
 				}
@@ -277,7 +277,7 @@ public class OrderChangeImage : MonoBehaviour {
 				}
 				break;
 			case LocalTypeIngredient.cebolla:
-				if(ordenesExist && orderViewer.order.tacos[numRows].hasVegetable)
+				if(ordenesExist && orderViewer.order.tacos[rowIndex].hasVegetable)
 				{
 					// Outside summer the onion sprite index is left as it is in the scene.
 					if(GameManager.current.mode == GameMode.CareerSummer)
