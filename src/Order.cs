@@ -204,9 +204,9 @@ public class OrderChangeImage : MonoBehaviour {
 							// which soda atlas to use.
 							if(orderViewer.order.tacos[rowIndex].meat == IngredientType.SybeFen)
 							{
-								int val = GameObject.Find("SybeFen").GetComponent<SwitchTexture>().getSettedChivaTex();
+								int chivaTex = GameObject.Find("SybeFen").GetComponent<SwitchTexture>().getSettedChivaTex();
 
-								if(val == 1)
+								if(chivaTex == 1)
 								{
 									//HAY QUE SWITCHEAR LA TEXTURA
 									gameObject.renderer.material = chiva;
