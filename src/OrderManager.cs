@@ -626,13 +626,12 @@ public class OrderManager : MonoBehaviour {
 		
 		for(int i = 0; i < porcentajeNotes; i++)
 		{
-			bool isRepeated = false; 
+			bool isNew = false; 
 			
-			// isRepeated true means the drawn index is new. The loop repeats until a new index is
-			// added.
-			while(!isRepeated)
+			// The loop repeats until a new index is added.
+			while(!isNew)
 			{
-				isRepeated = true;
+				isNew = true;
 				// Draws from 1 to totalNotes, as AddOrder counts orders from 1. Entries already in the
 				// list, including ones from earlier calls, count as taken.
 				int indexRndNote = Random.Range(1,(int)totalNotes + 1);
@@ -641,12 +640,12 @@ public class OrderManager : MonoBehaviour {
 				{
 					if(a == indexRndNote)
 					{
-						isRepeated = false; //IF THE ARRAY CONTAINS THE RND NUMBER ALREADY ASIGNED,
+						isNew = false; //IF THE ARRAY CONTAINS THE RND NUMBER ALREADY ASIGNED,
 						//THEN RND ANOTHER NUMBER PLEASE!
 					}
 				}
 				
-				if(isRepeated)
+				if(isNew)
 				{
 					wetNotesIndexList.Add(indexRndNote);
 				}
