@@ -26,7 +26,7 @@ public class TouchManagerButton : MonoBehaviour {
     /// Holds the fingerId that owns the press, or -1 when none does. While one finger holds,
     /// another finger's touch-down is ignored.
     /// </summary>
-    int used = -1;
+    int ownerFingerId = -1;
     float distance = 20;
 
     void Start() {
@@ -66,8 +66,8 @@ public class TouchManagerButton : MonoBehaviour {
                         case TouchPhase.Began:
                             if (Physics.Raycast(screenRay, out hit, distance, layerMask)) {
                                 GameObject go = hit.transform.gameObject;
-                                if (used == -1) {
-                                    used = touch.fingerId;
+                                if (ownerFingerId == -1) {
+                                    ownerFingerId = touch.fingerId;
                                     go.SendMessage("OnTouchDown", hit.point, SendMessageOptions.DontRequireReceiver);
                                 }
                             }
@@ -78,7 +78,7 @@ public class TouchManagerButton : MonoBehaviour {
                             // Any touch ending over a hud collider releases ownership, even one
                             // from a non-owning finger.
                             if (Physics.Raycast(screenRay, out hit, distance, layerMask)) {
-                                used = -1;
+                                ownerFingerId = -1;
                                 hit.transform.gameObject.SendMessage("OnTouchUp", hit.point, SendMessageOptions.DontRequireReceiver);
                             }
                             break;
@@ -86,16 +86,16 @@ public class TouchManagerButton : MonoBehaviour {
                         default:
                             if (Physics.Raycast(screenRay, out hit, distance, layerMask)) {
                                 GameObject go = hit.transform.gameObject;
-                                if (button == go && used == touch.fingerId) {
+                                if (button == go && ownerFingerId == touch.fingerId) {
                                     valueValidateMe = valueValidate;
                                 }
-                                else if (button != go && used == touch.fingerId) {
-                                    used = -1;
+                                else if (button != go && ownerFingerId == touch.fingerId) {
+                                    ownerFingerId = -1;
                                     hit.transform.gameObject.SendMessage("OnTouchUp", hit.point, SendMessageOptions.DontRequireReceiver);
                                     break;
                                 }
                                 else if (valueValidateMe != valueValidate) {
-                                    used = -1;								
+                                    ownerFingerId = -1;								
                                     hit.transform.gameObject.SendMessage("OnTouchUp", hit.point, SendMessageOptions.DontRequireReceiver);
                                     break;
                                 }
