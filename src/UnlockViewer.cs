@@ -35,12 +35,12 @@ public class UnlockViewer : MonoBehaviour
         TextAsset textAsset = Resources.Load(unlocksPath) as TextAsset;
         // Each line must be "level, name". A blank line, a non-number or a repeated level throws.
         // Only spaces and tabs are trimmed.
-        string[] lineParts = textAsset.text.Split(new char[] { '\n' });
-        foreach (string lineInfo in lineParts)
+        string[] lines = textAsset.text.Split(new char[] { '\n' });
+        foreach (string lineInfo in lines)
         {
-            string[] lines = lineInfo.Split(new char[] { ',' });
-            int level = int.Parse(lines[0].Trim(new char[] { ' ', '\t' })); ;
-            string name = lines[1].Trim(new char[] { ' ', '\t' });
+            string[] lineParts = lineInfo.Split(new char[] { ',' });
+            int level = int.Parse(lineParts[0].Trim(new char[] { ' ', '\t' })); ;
+            string name = lineParts[1].Trim(new char[] { ' ', '\t' });
             table.Add(level, name);
         }
     }
