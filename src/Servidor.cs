@@ -282,7 +282,8 @@ public class Servidor : MonoBehaviour {
 		}
 		
 		//Cargar Complementos
-		foreach(Taqueria t in taquerias) {
+		// Walks a copy, since the list screen's filter pass may sort taquerias between these yields.
+		foreach(Taqueria t in taquerias.ToArray()) {
 			if(t != null) {
 				StartCoroutine(TaqueriaNombre(t));
 				StartCoroutine(TaqueriaDireccion(t));

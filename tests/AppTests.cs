@@ -175,8 +175,12 @@ public class AppTests : Partida
 	[Fact]
 	public void AddATaqueriaWithPhotoTacosAndAFirstReviewThenItsRowShows()
 	{
-		Lugar();
-		Servicios.GuardarUsuarioLocal(Cuenta(Nuevo()));
+		Vector2 p = Lugar();
+		Usuario u = Cuenta(Nuevo());
+		// already in the area, past the 10 m within which the add opens newTacoPlaceWarning
+		Taqueria(u, "Norte", Local.Carro, p.x + 0.002, p.y, 3, 1);
+		Taqueria(u, "Oeste", Local.Carro, p.x, p.y - 0.002, 2, 1);
+		Servicios.GuardarUsuarioLocal(u);
 		EntrarApp();
 		Hacer(Script<Principal>().BotonAgregar);
 		Motor.Frames(3);
@@ -200,7 +204,8 @@ public class AppTests : Partida
 		Assert.True(Visible("RegistrarTaqueria/alertaExitosa"));
 		Hacer(r.BotonCerrarMensajeExitoso);
 		Motor.Esperar(2);
-		LlenarTaqueria fila = Script<LlenarTaqueria>();
+		Assert.Equal(new[] { "El Vilsito", "Norte", "Oeste" }, Filas());
+		LlenarTaqueria fila = UnityEngine.Object.FindObjectsOfType(typeof(LlenarTaqueria)).Cast<LlenarTaqueria>().First(f => f.nombre.text == "El Vilsito");
 		Assert.Equal(new[] { "El Vilsito", "Av Cuauhtemoc 1", "Pastor, Steak", "1 reviews" }, new[] { fila.nombre.text, fila.direccion.text, fila.tacos.text, fila.reviews.text });
 		Assert.Equal(Local.Restaurante, fila.taqueria.local);
 		Servicios.GetTaqueriaImagen(fila.taqueria);
@@ -213,7 +218,7 @@ public class AppTests : Partida
 		Motor.Esperar(2);
 		Hacer(Script<Principal>().BotonEscenaBusquedasLista);
 		Motor.Esperar(1);
-		Assert.Equal(new[] { "El Vilsito" }, Filas());
+		Assert.Equal(new[] { "El Vilsito", "Norte", "Oeste" }, Filas());
 	}
 
 	[Fact]
